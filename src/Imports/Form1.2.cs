@@ -787,7 +787,7 @@ namespace Imports
 				concatstr = dataGridView1.Rows[j].Cells["CTY_NAME"].Value.ToString().Trim() + padlen;
 				concatstr = concatstr.Substring(0,30);
 				concatstr = concatstr + dataGridView1.Rows[j].Cells["DIST_NAME"].Value.ToString().Trim() ;
-				if (comboCTYDIST.FindString(concatstr,0)==-1)
+				if (comboCTYDIST.FindString(concatstr)==-1)
 					comboCTYDIST.Items.Add(concatstr.ToString());
 			}
 			comboCTYDIST.Visible = true;

@@ -348,7 +348,7 @@ namespace Imports
                 fcomboCommoditySelectChange();
             else
             {
-                string ccode ="";
+                string ccode = comboArea.SelectedIndex > -1 ? comboArea.Items[comboArea.SelectedIndex].ToString() : "";
                 if (comboArea.Visible && ccode.IndexOf("(") > 0)
                 {
                     ccode = comboArea.Items[comboArea.SelectedIndex].ToString();
