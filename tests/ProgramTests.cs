@@ -181,4 +181,201 @@ public class ProgramTests
             form.Close();
         });
     }
+
+    [Fact]
+    public void BackReturnsToTheListAndCommoditySummaryToTheSummary()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuDisplayRec");
+            Ui.Click(form, "menuRetBrowse");
+            Assert.True(Ui.Get<DataGridView>(form, "dataGridView1").Visible);
+            Assert.Equal(8, Ui.Rows(form));
+            Ui.Click(form, "menuDetailFile");
+            Ui.Pick(form, 1);
+            Ui.Click(form, "menuDisplayRec");
+            Ui.Get<Button>(form, "btnReturn").PerformClick();
+            Assert.Equal(4, Ui.Rows(form));
+            Ui.Click(form, "menuSummaryFile");
+            Assert.Equal("Summary File", Ui.Get<Label>(form, "lblSelectedFile").Text);
+            Assert.Equal(8, Ui.Rows(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void ReportsIM145AndIM146WithSubtotalsAndTotals()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuIM145");
+            string page = Ui.Page(form);
+            Assert.Contains("Report IM145", page);
+            Assert.Contains("COLOMBIA", page);
+            Assert.Contains("subtotals", page);
+            Assert.Contains("Commodity totals", page);
+            Ui.Choose(form, "combo10", "8703230190");
+            Assert.Contains("GERMANY", Ui.Page(form));
+            Ui.Click(form, "menuRetBrowse");
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuIM146");
+            page = Ui.Page(form);
+            Assert.Contains("Report IM146", page);
+            Assert.Contains("SubTotals", page);
+            Assert.Contains("Totals", page);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void CountryAndDistrictListsAndTheirRecordPages()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Click(form, "menuItem11");
+            Assert.Equal("Country File", Ui.Get<Label>(form, "lblSelectedFile").Text);
+            Assert.Equal(7, Ui.Rows(form));
+            DataGridView grid = Ui.Get<DataGridView>(form, "dataGridView1");
+            grid.CurrentCell = grid.Rows[5].Cells[0];
+            Ui.Click(form, "menuDisplayRec");
+            Assert.Contains("Imports from CHINA", Ui.Page(form));
+            Ui.Click(form, "menuRetBrowse");
+            Ui.Click(form, "menuItem12");
+            Assert.Equal("District File", Ui.Get<Label>(form, "lblSelectedFile").Text);
+            Assert.Equal(6, Ui.Rows(form));
+            grid.CurrentCell = grid.Rows[2].Cells[0];
+            Ui.Click(form, "menuDisplayRec");
+            Assert.Contains("District - LOS ANGELES, CA", Ui.Page(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void ConcordanceFiltersThroughItsCodeLists()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Click(form, "menuItem10");
+            Assert.Equal("Concordance File", Ui.Get<Label>(form, "lblSelectedFile").Text);
+            Assert.Equal(8, Ui.Rows(form));
+            Ui.Choose(form, "comboConcord", "End Use");
+            ComboBox codes = Ui.Get<ComboBox>(form, "comboConList");
+            Assert.Equal(4, codes.Items.Count);
+            Assert.Equal(2, Ui.Rows(form));
+            Ui.Choose(form, "comboConList", "21300");
+            Assert.Equal("8471300100", Ui.Cell(form, 0, "COMMODITY"));
+            Ui.Choose(form, "comboConcord", "Hi-Tech");
+            Ui.Choose(form, "comboConList", "04");
+            Assert.Equal(2, Ui.Rows(form));
+            Ui.Choose(form, "comboConcord", "NAICS");
+            TextBox search = Ui.Get<TextBox>(form, "textBoxSearch");
+            search.Text = "3361";
+            Assert.Equal(2, Ui.Rows(form));
+            form.Close();
+        });
+    }
+
+    static string SaveList(Form1 form, int filterIndex, string ext)
+    {
+        string path = Ui.Temp(ext);
+        Ui.Answer(Ui.SaveAs(path, filterIndex));
+        Ui.Click(form, "menuSaveAs");
+        return File.ReadAllText(path);
+    }
+
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    public void SaveAsWritesTheFilteredListInEachFormat(int format)
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Choose(form, "comboCommodity", "0901");
+            string saved = SaveList(form, format, ".out");
+            Assert.Contains("0901110015", saved);
+            Assert.Contains("0901210035", saved);
+            Assert.DoesNotContain("0201100010", saved);
+            Assert.DoesNotContain("CARCASSES", saved);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void SaveAsWritesAReportAndARecordPage()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuIM145");
+            Assert.Contains("Report IM145", SaveList(form, 1, ".html"));
+            string csv = SaveList(form, 2, ".csv");
+            Assert.Contains("COUNTRY,,CSC,DISTRICT", csv);
+            Assert.Contains("Commodity Total", csv);
+            Ui.Click(form, "menuRetBrowse");
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuDisplayRec");
+            Assert.Contains("Dutiable Value", SaveList(form, 1, ".html"));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void DownloadsTheSelectedCommoditysGroup()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 4);
+            string path = Ui.Temp(".csv");
+            Ui.Answer(Ui.SaveAs(path, 1));
+            Ui.Click(form, "menuItem3");
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal(3, lines.Length);
+            Assert.StartsWith("\"COMMODITY\",\"COMM_DESC\"", lines[0]);
+            Assert.StartsWith("'8471300100',\"PORTABLE", lines[1]);
+            Ui.Pick(form, 4);
+            Ui.Click(form, "menuDetailFile");
+            path = Ui.Temp(".txt");
+            Ui.Answer(Ui.SaveAs(path, 2));
+            Ui.Click(form, "menuItem2");
+            lines = File.ReadAllLines(path);
+            Assert.Equal(7, lines.Length);
+            Assert.StartsWith("\"COMMODITY(10)\",\"CTY_CODE(4)\"", lines[0]);
+            Assert.Equal(File.ReadAllLines(Path.Combine(Ui.Disc, "IMP_DETL.TXT"))[11], lines[1]);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void DownloadsAllCommoditiesOfACountry()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            string path = Ui.Temp(".csv");
+            Ui.Answer(f =>
+            {
+                ComboBox areas = Ui.All(f).OfType<ComboBox>().First();
+                areas.SelectedIndex = areas.FindString("BRAZIL (3510)");
+                Ui.Press("OK")(f);
+            });
+            Ui.Answer(Ui.SaveAs(path, 1));
+            Ui.Click(form, "menuItem6");
+            string[] lines = File.ReadAllLines(path);
+            Assert.Equal(4, lines.Length);
+            Assert.All(lines.Skip(1), l => Assert.StartsWith(",\"3510\",", l.Substring(12)));
+            Assert.StartsWith("'0201200020'", lines[1]);
+            form.Close();
+        });
+    }
 }

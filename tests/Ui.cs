@@ -19,6 +19,8 @@ static class Ui
     static Control marshal;
     static readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
     static readonly HashSet<Form> answered = new HashSet<Form>();
+    static readonly Dictionary<Form, DateTime> waiting = new Dictionary<Form, DateTime>();
+    static string unexpected;
     public static readonly string Disc;
 
     static Ui()
@@ -45,10 +47,26 @@ static class Ui
             timer.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Modal && f.Visible && !answered.Contains(f) && answers.Count > 0)
+                    if (f.Modal && f.Visible && !answered.Contains(f))
                     {
-                        answered.Add(f);
-                        answers.Dequeue()(f);
+                        if (answers.Count > 0)
+                        {
+                            answered.Add(f);
+                            EventHandler hidden = null;
+                            hidden = (s2, e2) => { if (!f.Visible) { answered.Remove(f); f.VisibleChanged -= hidden; } };
+                            f.VisibleChanged += hidden;
+                            answers.Dequeue()(f);
+                        }
+                        else if (!waiting.ContainsKey(f))
+                            waiting[f] = DateTime.Now;
+                        else if (DateTime.Now - waiting[f] > TimeSpan.FromSeconds(5))
+                        {
+                            List<string> said = new List<string>();
+                            unexpected = "An unexpected dialog: " + f.Text;
+                            Note(said)(f);
+                            unexpected += " " + said[0];
+                            waiting.Remove(f);
+                        }
                     }
             };
             timer.Start();
@@ -69,10 +87,13 @@ static class Ui
         Exception error = null;
         marshal.Invoke((MethodInvoker)(() =>
         {
+            unexpected = null;
             try { steps(); }
             catch (Exception e) { error = e; }
             finally { answers.Clear(); }
         }));
+        if (unexpected != null)
+            throw new Exception(unexpected, error);
         if (error != null)
             throw new Exception("On the UI thread: " + error.Message, error);
     }
@@ -92,7 +113,7 @@ static class Ui
     /// <summary>Clicks the dialog's button whose text, without its mnemonic, is one of these.</summary>
     public static Action<Form> Press(params string[] texts)
     {
-        return f => All(f).OfType<Button>().First(b => texts.Contains(b.Text.Replace("&", ""))).PerformClick();
+        return f => texts.Select(t => All(f).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == t)).First(b => b != null).PerformClick();
     }
 
     /// <summary>Remembers the text of a message box, then closes it with OK or Yes.</summary>
@@ -102,7 +123,7 @@ static class Ui
         {
             FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
             said.Add(text != null ? (string)text.GetValue(f) : string.Join(" ", All(f).Select(c => c.Text)));
-            Press(button)(f);
+            Press(button, "Cancel", "OK", "No")(f);
         };
     }
 

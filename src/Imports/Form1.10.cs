@@ -199,8 +199,7 @@ namespace Imports
         private void menuItem7_Click(object sender, EventArgs e)
         {
             this.OptPrt = this.lblSelectedFile.Text.StartsWith("Report") ? "Rpt" : "Disp";
-            this.fs.Position = 0;
-            string page = new StreamReader(this.fs).ReadToEnd();
+            string page = this.fShownPage();
             page = Regex.Replace(page, "<br>|</tr>|</center>|</caption>|</table>", Environment.NewLine, RegexOptions.IgnoreCase);
             page = Regex.Replace(page, "</t[dh]>", "  ", RegexOptions.IgnoreCase);
             page = Regex.Replace(page, "<[^>]*>", "");
@@ -210,6 +209,16 @@ namespace Imports
             if (dlgPrint.ShowDialog(this) == DialogResult.OK)
                 this.pdoc.Print();
             dlgPrint.Dispose();
+        }
+
+        /// <summary>
+        /// The HTML of the report or record page shown, from the file that was written for
+        /// webBrowser1.
+        /// </summary>
+        private string fShownPage()
+        {
+            using (StreamReader page = new StreamReader(new FileStream(this.fs.Name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return page.ReadToEnd();
         }
 
         #region "Country, District and Concordance lists"

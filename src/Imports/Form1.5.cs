@@ -252,7 +252,7 @@ namespace Imports {
                     myStreamWriter.Write(txtDocument.Text.ToString());
                     for (col = 0; col < SelectedFile.Columns.Count; col++) {
                         Fld = SelectedFile.Columns[col].ToString();
-                        txtDocument.Text = txtDocument.Text + "<td><font size=2>" + SelectedFile.Rows[row][Fld].ToString() + "</font></td>";
+                        txtDocument.Text = txtDocument.Text + "<td><font size=2>" + dataGridView1.Rows[row].Cells[Fld].Value.ToString() + "</font></td>";
                     }
 
                     txtDocument.Text = txtDocument.Text + "</tr>" + Environment.NewLine;
@@ -311,7 +311,7 @@ namespace Imports {
 
                 cType = SelectedFile.Columns[1].ColumnName.ToString();
                 for (row = 0; row < dataGridView1.Rows.Count; row++) {
-                    txtDocument.Text = "<" + cType + ">" + SelectedFile.Rows[row][cType].ToString() + Environment.NewLine;
+                    txtDocument.Text = "<" + cType + ">" + dataGridView1.Rows[row].Cells[cType].Value.ToString() + Environment.NewLine;
                     myStreamWriter.Write(txtDocument.Text.ToString());
                     txtDocument.Text = "";
                     for (col = 0; col < SelectedFile.Columns.Count - 1; col++) {

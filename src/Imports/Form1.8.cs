@@ -716,7 +716,7 @@ namespace Imports
                                     sr.Write(dataGridView1.Rows[i].Cells[j].Value.ToString() + ",");
                                 }
                             }
-                            sr.WriteLine(Environment.NewLine);
+                            sr.Write(Environment.NewLine);
                         }
                     }
                     else

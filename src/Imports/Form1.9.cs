@@ -71,7 +71,7 @@ namespace Imports
                         // on a report gives index 3, and that choice produces CSV output.
                         if (this.sdlgFile.FilterIndex == 1)
                         {
-                            writer.Write(this.webBrowser1.DocumentText.ToString());
+                            writer.Write(this.fShownPage());
                         }
                         else
                         {
