@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Imports;
 using Xunit;
@@ -377,5 +379,50 @@ public class ProgramTests
             Assert.StartsWith("'0201200020'", lines[1]);
             form.Close();
         });
+    }
+
+    [Fact]
+    public void PrintsTheRecordPageOnThePrinterChosen()
+    {
+        string printed = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+        Directory.CreateDirectory(printed);
+        DateTime start = DateTime.Now.AddSeconds(-1);
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuDisplayRec");
+            Ui.Answer(Ui.Press("OK", "Print"));
+            Ui.Click(form, "menuPrint");
+            Assert.Contains("Dutiable Value", Ui.Get<TextBox>(form, "txtDocument").Text);
+            form.Close();
+        });
+        FileInfo pdf = null;
+        for (int i = 0; i < 60 && pdf == null; i++)
+        {
+            Thread.Sleep(500);
+            pdf = new DirectoryInfo(printed).GetFiles("*.pdf").FirstOrDefault(f => f.LastWriteTime >= start && f.Length > 0);
+        }
+        Assert.NotNull(pdf);
+        Process text = Process.Start(new ProcessStartInfo("pdftotext", "-layout " + pdf.FullName + " -") { RedirectStandardOutput = true, UseShellExecute = false });
+        Assert.Contains("Dutiable Value 708,568 4,738,262", text.StandardOutput.ReadToEnd());
+    }
+
+    [Fact]
+    public void ExitEndsTheProgram()
+    {
+        string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Imports.exe");
+        Process program = Process.Start(new ProcessStartInfo("mono", exe) { WorkingDirectory = Ui.Disc, UseShellExecute = false });
+        try
+        {
+            Process keys = Process.Start("xdotool", "search --sync --name \"Imports of Merchandise\" windowfocus --sync key --delay 300 alt+f x");
+            keys.WaitForExit(30000);
+            Assert.True(program.WaitForExit(30000));
+            Assert.Equal(0, program.ExitCode);
+        }
+        finally
+        {
+            if (!program.HasExited) program.Kill();
+        }
     }
 }

@@ -90,7 +90,11 @@ static class Ui
             unexpected = null;
             try { steps(); }
             catch (Exception e) { error = e; }
-            finally { answers.Clear(); }
+            finally
+            {
+                answers.Clear();
+                foreach (Form1 f in Application.OpenForms.OfType<Form1>().ToList()) f.Close();
+            }
         }));
         if (unexpected != null)
             throw new Exception(unexpected, error);
