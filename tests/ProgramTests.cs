@@ -415,7 +415,7 @@ public class ProgramTests
         Process program = Process.Start(new ProcessStartInfo("mono", exe) { WorkingDirectory = Ui.Disc, UseShellExecute = false });
         try
         {
-            Process keys = Process.Start("xdotool", "search --sync --name \"Imports of Merchandise\" windowfocus --sync key --delay 300 alt+f x");
+            Process keys = Process.Start("xdotool", "search --sync --onlyvisible --name \"Imports of Merchandise\" windowfocus --sync key --delay 300 alt+f x");
             keys.WaitForExit(30000);
             Assert.True(program.WaitForExit(30000));
             Assert.Equal(0, program.ExitCode);
