@@ -425,4 +425,88 @@ public class ProgramTests
             if (!program.HasExited) program.Kill();
         }
     }
+
+    [Fact]
+    public void EnterOnARowDisplaysItsRecord()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 6);
+            Ui.Enter(Ui.Get<DataGridView>(form, "dataGridView1"));
+            Assert.Contains("8703230190 PASSENGER CARS", Ui.Page(form));
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void DetailByDistrictShowsTheAreasCommodity()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 4);
+            Ui.Click(form, "menuDetailFile");
+            Ui.Choose(form, "comboChoice", 2);
+            Ui.Choose(form, "comboArea", "LOS ANGELES, CA (27)");
+            Ui.Get<Button>(form, "btnSelectArea").PerformClick();
+            Ui.Choose(form, "comboCommodity", "8471300100");
+            Assert.Equal(3, Ui.Rows(form));
+            Assert.All(Enumerable.Range(0, 3), i => Assert.Equal("27", Ui.Cell(form, i, "DIST_ENTRY")));
+            Ui.Choose(form, "comboChoice", 0);
+            Assert.True(Ui.Get<ComboBox>(form, "combo10").Visible);
+            Assert.False(Ui.Get<ComboBox>(form, "comboArea").Visible);
+            form.Close();
+        });
+    }
+
+    [Fact]
+    public void SearchDialogPicksFromTheAreasCommoditiesAndInAReport()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuDetailFile");
+            Ui.Choose(form, "comboChoice", 1);
+            Ui.Choose(form, "comboArea", "BRAZIL (3510)");
+            Ui.Get<Button>(form, "btnSelectArea").PerformClick();
+            Ui.Answer(Pick("0201200020"));
+            Ui.Click(form, "menuSearch");
+            Assert.Equal(1, Ui.Rows(form));
+            Assert.Equal("0201200020", Ui.Cell(form, 0, "COMMODITY"));
+            Ui.Click(form, "menuSummaryFile");
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuIM146");
+            Ui.Answer(Pick("8703240140"));
+            Ui.Click(form, "menuSearch");
+            Assert.Contains("8703240140", Ui.Page(form));
+            Assert.Contains("GERMANY", Ui.Page(form));
+            form.Close();
+        });
+    }
+
+    static Action<Form> Pick(string code)
+    {
+        return f =>
+        {
+            Ui.All(f).OfType<TextBox>().First().Text = code;
+            DataGridView grid = Ui.All(f).OfType<DataGridView>().First();
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Ui.Press("Select")(f);
+        };
+    }
+
+    [Fact]
+    public void CancelledAreaDownloadSavesNothing()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Answer(Ui.Press("Cancel"));
+            Ui.Click(form, "menuItem6");
+            Assert.Equal("", form.AreaSelected);
+            form.Close();
+        });
+    }
 }
