@@ -170,11 +170,7 @@ public class ProgramTests
         Ui.Run(() =>
         {
             Form1 form = Ui.Start();
-            Ui.Pick(form, 2);
-            Ui.Click(form, "menuDetailFile");
-            Ui.Choose(form, "comboChoice", 1);
-            Ui.Choose(form, "comboArea", "BRAZIL (3510)");
-            Ui.Get<Button>(form, "btnSelectArea").PerformClick();
+            GoToArea(form, 2, 1, "BRAZIL (3510)");
             ComboBox commodities = Ui.Get<ComboBox>(form, "comboCommodity");
             Assert.True(commodities.Visible);
             Ui.Choose(form, "comboCommodity", "0901110015");
@@ -445,11 +441,7 @@ public class ProgramTests
         Ui.Run(() =>
         {
             Form1 form = Ui.Start();
-            Ui.Pick(form, 4);
-            Ui.Click(form, "menuDetailFile");
-            Ui.Choose(form, "comboChoice", 2);
-            Ui.Choose(form, "comboArea", "LOS ANGELES, CA (27)");
-            Ui.Get<Button>(form, "btnSelectArea").PerformClick();
+            GoToArea(form, 4, 2, "LOS ANGELES, CA (27)");
             Ui.Choose(form, "comboCommodity", "8471300100");
             Assert.Equal(3, Ui.Rows(form));
             Assert.All(Enumerable.Range(0, 3), i => Assert.Equal("27", Ui.Cell(form, i, "DIST_ENTRY")));
@@ -466,11 +458,7 @@ public class ProgramTests
         Ui.Run(() =>
         {
             Form1 form = Ui.Start();
-            Ui.Pick(form, 2);
-            Ui.Click(form, "menuDetailFile");
-            Ui.Choose(form, "comboChoice", 1);
-            Ui.Choose(form, "comboArea", "BRAZIL (3510)");
-            Ui.Get<Button>(form, "btnSelectArea").PerformClick();
+            GoToArea(form, 2, 1, "BRAZIL (3510)");
             Ui.Answer(Pick("0201200020"));
             Ui.Click(form, "menuSearch");
             Assert.Equal(1, Ui.Rows(form));
@@ -484,6 +472,16 @@ public class ProgramTests
             Assert.Contains("GERMANY", Ui.Page(form));
             form.Close();
         });
+    }
+
+    /// <summary>From the summary's row, the detail view by country (1) or district (2) of an area, after Go.</summary>
+    static void GoToArea(Form1 form, int row, int choice, string area)
+    {
+        Ui.Pick(form, row);
+        Ui.Click(form, "menuDetailFile");
+        Ui.Choose(form, "comboChoice", choice);
+        Ui.Choose(form, "comboArea", area);
+        Ui.Get<Button>(form, "btnSelectArea").PerformClick();
     }
 
     static Action<Form> Pick(string code)

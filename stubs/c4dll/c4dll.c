@@ -27,7 +27,7 @@
 
 enum { T_CODE = 1, T_DATA, T_INDEX, T_TAG, T_FIELD, T_EXPR, T_RELATE, T_REPORT };
 
-#define MAXH 8192
+#define MAXH 65536
 static int htype[MAXH];
 static void *hobj[MAXH];
 
