@@ -404,22 +404,33 @@ public class ProgramTests
         Assert.Contains("Dutiable Value 708,568 4,738,262", text.StandardOutput.ReadToEnd());
     }
 
-    [Fact]
-    public void ExitEndsTheProgram()
+    /// <summary>Runs the program from folder, types keys into the window named title; its exit code.</summary>
+    static int RunProgram(string folder, string title, string keys)
     {
         string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Imports.exe");
-        Process program = Process.Start(new ProcessStartInfo("mono", exe) { WorkingDirectory = Ui.Disc, UseShellExecute = false });
+        Process program = Process.Start(new ProcessStartInfo("mono", exe) { WorkingDirectory = folder, UseShellExecute = false });
         try
         {
-            Process keys = Process.Start("xdotool", "search --sync --onlyvisible --name \"Imports of Merchandise\" windowfocus --sync key --delay 300 alt+f x");
-            keys.WaitForExit(30000);
+            Process.Start("xdotool", "search --sync --onlyvisible --name \"" + title + "\" windowfocus --sync key " + keys).WaitForExit(30000);
             Assert.True(program.WaitForExit(30000));
-            Assert.Equal(0, program.ExitCode);
+            return program.ExitCode;
         }
         finally
         {
             if (!program.HasExited) program.Kill();
         }
+    }
+
+    [Fact]
+    public void ExitEndsTheProgram()
+    {
+        Assert.Equal(0, RunProgram(Ui.Disc, "Imports of Merchandise", "alt+f sleep 1 key x"));
+    }
+
+    [Fact]
+    public void QuittingFromTheDataFolderDialogEndsTheProgram()
+    {
+        Assert.Equal(0, RunProgram(Path.GetTempPath(), "Data Folder", "Escape sleep 2 search --sync --onlyvisible --name \"^$\" windowfocus --sync key Return"));
     }
 
     [Fact]

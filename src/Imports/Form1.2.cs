@@ -100,6 +100,7 @@ namespace Imports
 						DialogResult valreply=MessageBox.Show("Do you want to quit?","",System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Asterisk);
 						if (valreply==DialogResult.Yes)
 						{
+							this.Menu = null;
 							this.Close();
 							frmDataPath.Dispose();
 							System.Windows.Forms.Application.Exit();
