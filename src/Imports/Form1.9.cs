@@ -5,8 +5,8 @@
  * "Concordance File" or a "Report" prefix to decide which controls to show and which list to pass
  * to Form2. After the modal search returns, menuItem13_Click reads m_commoditySelected and uses it
  * to reposition combo10 or comboCommodity. Saving picks its file filter from whether the grid or
- * the web browser is visible, then writes through SaveBrowseRecords, the browser's document text
- * or SaveReportAsCSV.
+ * the web browser is visible, then writes through SaveBrowseRecords, the page written for the
+ * browser or SaveReportAsCSV.
  */
 namespace Imports
 {
