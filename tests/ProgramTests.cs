@@ -143,6 +143,22 @@ public class ProgramTests
     }
 
     [Fact]
+    public void TotalsOfTheListedDetailRecords()
+    {
+        Ui.Run(() =>
+        {
+            Form1 form = Ui.Start();
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuDetailFile");
+            Ui.Get<Button>(form, "btnTotal").PerformClick();
+            string page = Ui.Page(form);
+            Assert.Contains("Commodity Total", page);
+            Assert.Contains("2,206,902", page);
+            form.Close();
+        });
+    }
+
+    [Fact]
     public void CommodityDetailListsCountriesAndDistricts()
     {
         Ui.Run(() =>
