@@ -32,6 +32,7 @@ namespace Imports
             this.btnReturn.Visible = !list;
             this.comboConList.Visible = false;
             this.lblTotal.Visible = false;
+            this.btnTotal.Visible = pView == "Detail" && this.dTable.Rows.Count > 0;
             if (list)
             {
                 this.webBrowser1.Visible = false;
@@ -56,15 +57,6 @@ namespace Imports
                 this.comboCommodity.Enabled = true;
                 this.combo10.Visible = false;
                 this.comboArea.Visible = false;
-                this.btnTotal.Visible = false;
-            }
-            else if (pView == "Detail")
-            {
-                this.btnTotal.Visible = this.dTable.Rows.Count > 0;
-            }
-            else
-            {
-                this.btnTotal.Visible = false;
             }
         }
 
@@ -94,11 +86,6 @@ namespace Imports
         /// </summary>
         private void fDownloadCommodity(int pDigits)
         {
-            if (this.dataGridView1.CurrentRow == null)
-            {
-                MessageBox.Show("Please select a commodity!!!", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                return;
-            }
             this.fCallSaveRecord(this.dataGridView1.Rows[this.dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString().Substring(0, pDigits));
         }
 
