@@ -188,9 +188,7 @@ namespace Imports
             this.OptPrt = this.lblSelectedFile.Text.StartsWith("Report") ? "Rpt" : "Disp";
             string page = this.fShownPage();
             page = Regex.Replace(page, "<br>|</tr>|</center>|</caption>|</table>", Environment.NewLine, RegexOptions.IgnoreCase);
-            page = Regex.Replace(page, "</t[dh]>", "  ", RegexOptions.IgnoreCase);
-            page = Regex.Replace(page, "<[^>]*>", "");
-            this.txtDocument.Text = Regex.Replace(page, "[ \t]+", " ").Replace("&nbsp;", " ");
+            this.txtDocument.Text = Regex.Replace(Regex.Replace(page, "<[^>]*>", " "), "[ \t]+", " ");
             PrintDialog dlgPrint = new PrintDialog();
             dlgPrint.Document = this.pdoc;
             if (dlgPrint.ShowDialog(this) == DialogResult.OK)
