@@ -192,6 +192,8 @@ public class ProgramTests
             Ui.Choose(form, "comboCommodity", "0901110015");
             Assert.Equal(2, Ui.Rows(form));
             Assert.Equal("3510", Ui.Cell(form, 1, "CTY_CODE"));
+            Ui.Get<Button>(form, "btnTotal").PerformClick();
+            Assert.Contains("Imports from BRAZIL", Ui.Page(form));
             form.Close();
         });
     }
