@@ -253,20 +253,24 @@ public class ProgramTests
         Ui.Run(() =>
         {
             Form1 form = Ui.Start();
+            TextBox search = Ui.Get<TextBox>(form, "textBoxSearch");
             Ui.Click(form, "menuItem11");
             Assert.Equal("Country File", Ui.Get<Label>(form, "lblSelectedFile").Text);
             Assert.Equal(7, Ui.Rows(form));
-            DataGridView grid = Ui.Get<DataGridView>(form, "dataGridView1");
-            grid.CurrentCell = grid.Rows[5].Cells[0];
+            search.Text = "GER";
             Ui.Click(form, "menuDisplayRec");
-            Assert.Contains("Imports from CHINA", Ui.Page(form));
+            Assert.Contains("Imports from GERMANY", Ui.Page(form));
             Ui.Click(form, "menuRetBrowse");
+            Ui.Click(form, "menuItem11");
+            Assert.Equal(7, Ui.Rows(form));
             Ui.Click(form, "menuItem12");
             Assert.Equal("District File", Ui.Get<Label>(form, "lblSelectedFile").Text);
-            Assert.Equal(6, Ui.Rows(form));
-            grid.CurrentCell = grid.Rows[2].Cells[0];
+            search.Text = "27";
             Ui.Click(form, "menuDisplayRec");
             Assert.Contains("District - LOS ANGELES, CA", Ui.Page(form));
+            Ui.Click(form, "menuRetBrowse");
+            Ui.Click(form, "menuItem12");
+            Assert.Equal(6, Ui.Rows(form));
             form.Close();
         });
     }

@@ -217,7 +217,6 @@ namespace Imports
                 this.fLoadCodeList(this.naicsTable, "NAICS", this.aNaic, this.aNaicDesc);
                 this.fLoadCodeList(this.hitechTable, "HITECH", this.aHitech, this.aHiDesc);
             }
-            this.conTable.DefaultView.RowFilter = "";
             this.fOpenList(this.conTable, "Concordance File");
             this.comboConcord.Items.Clear();
             this.comboConcord.Items.AddRange(new object[] { "Commodity", "End Use", "SITC", "NAICS", "Hi-Tech" });
@@ -240,6 +239,7 @@ namespace Imports
         {
             this.fToolboxSetup("Summary");
             this.lblSelectedFile.Text = pFile;
+            pTable.DefaultView.RowFilter = "";
             this.dataGridView1.DataSource = pTable;
             this.comboCommodity.Visible = false;
             this.menuSaveCommodity.Visible = false;

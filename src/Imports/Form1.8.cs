@@ -232,7 +232,7 @@ namespace Imports
                     detailOn = "CTY"; Unit1 = ""; Unit2 = "";
                     lblSummCom.Text = "";
                     lblDistrict.Text = "";
-                    drows = ctyTable.Select("CTY_CODE = '" + ctyTable.Rows[rowIndex]["CTY_CODE"].ToString() + "'");
+                    drows = ctyTable.Select("CTY_CODE = '" + dataGridView1.Rows[rowIndex].Cells["CTY_CODE"].Value.ToString() + "'");
                     lblCountry.Text = "Imports from " + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["CTY_NAME"].Value.ToString().Trim();
                     DisplayRecord("", "NO", drows[0], "CTY", "country");
                     comboCommodity.Visible = false;
@@ -247,7 +247,7 @@ namespace Imports
                     detailOn = "DIST"; Unit1 = ""; Unit2 = "";
                     lblDistrict.Text = "";
                     lblSummCom.Text = "";
-                    drows = distTable.Select("DIST_ENTRY = '" + distTable.Rows[rowIndex]["DIST_ENTRY"].ToString() + "'");
+                    drows = distTable.Select("DIST_ENTRY = '" + dataGridView1.Rows[rowIndex].Cells["DIST_ENTRY"].Value.ToString() + "'");
                     lblCountry.Text = "Imports through " + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["DIST_NAME"].Value.ToString().Trim() +
                         " Customs District";
                     DisplayRecord("", "NO", drows[0], "DIST", "dist");
