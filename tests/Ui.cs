@@ -156,11 +156,6 @@ static class Ui
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     }
 
-    public static object Call(object o, string name, params object[] args)
-    {
-        return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(o, args);
-    }
-
     public static void Click(Form1 form, string menu)
     {
         Get<MenuItem>(form, menu).PerformClick();
