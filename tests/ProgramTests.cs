@@ -243,6 +243,8 @@ public class ProgramTests
             Assert.Contains("Report IM146", page);
             Assert.Contains("SubTotals", page);
             Assert.Contains("Totals", page);
+            Assert.Contains("<td header='RP 1'>61", page);
+            Assert.Equal("Square Meters", form.fgetUnit("M2"));
             form.Close();
         });
     }
@@ -310,11 +312,11 @@ public class ProgramTests
     }
 
     [Theory]
-    [InlineData(1)]
-    [InlineData(2)]
-    [InlineData(3)]
-    [InlineData(4)]
-    public void SaveAsWritesTheFilteredListInEachFormat(int format)
+    [InlineData(1, "")]
+    [InlineData(2, "</tr>\n<tr align=right><td>")]
+    [InlineData(3, "")]
+    [InlineData(4, "<CNT_CHA_YR>")]
+    public void SaveAsWritesTheFilteredListInEachFormat(int format, string mark)
     {
         Ui.Run(() =>
         {
@@ -325,6 +327,7 @@ public class ProgramTests
             Assert.Contains("0901210035", saved);
             Assert.DoesNotContain("0201100010", saved);
             Assert.DoesNotContain("CARCASSES", saved);
+            Assert.Contains(mark, saved);
             form.Close();
         });
     }
@@ -340,11 +343,16 @@ public class ProgramTests
             Assert.Contains("Report IM145", SaveList(form, 1, ".html"));
             string csv = SaveList(form, 2, ".csv");
             Assert.Contains("COUNTRY,,CSC,DISTRICT", csv);
-            Assert.Contains("Commodity Total", csv);
+            Assert.Contains(",,,Commodity Total,,,111,207745,0,2206902,", csv);
+            Ui.Click(form, "menuRetBrowse");
+            Ui.Pick(form, 2);
+            Ui.Click(form, "menuIM146");
+            string colombia = SaveList(form, 2, ".csv").Split('\n').Single(l => l.Contains("COLOMBIA"));
+            Assert.Equal(15, colombia.Split(',').Length);
             Ui.Click(form, "menuRetBrowse");
             Ui.Pick(form, 2);
             Ui.Click(form, "menuDisplayRec");
-            Assert.Contains("Dutiable Value", SaveList(form, 1, ".html"));
+            Assert.Contains("Dutiable Value", SaveList(form, 2, ".html"));
             form.Close();
         });
     }

@@ -365,9 +365,10 @@ namespace Imports
 				}
 			}
 			
-			catch
+			catch (Exception ex)
 			{
 				label1.Text="";
+				MessageBox.Show("The data could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			
 			finally
@@ -451,9 +452,10 @@ namespace Imports
 				}
 			}
 
-			catch
+			catch (Exception ex)
 			{
 				label1.Text="";
+				MessageBox.Show("The data could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			
 			finally
@@ -517,9 +519,10 @@ namespace Imports
 				testline = myStreamReader.ReadLine();
 				cTable=fLoadData(cTable,myStreamReader, testline, com_struct,comfld);
 			}
-			catch
+			catch (Exception ex)
 			{
 				label1.Text="";
+				MessageBox.Show("The data could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			
 			finally
@@ -581,6 +584,8 @@ namespace Imports
 			{							  
 				sizechr =Convert.ToInt32(p_struct[i,1].ToString());
 				vRow[i] =pString.Substring(startchr,sizechr).ToString();
+				if(p_struct[i,0].ToString()=="COMM_DESC")
+					vRow[i]=vRow[i].ToString().Trim();
 				startchr = startchr + sizechr;
 			}
 			pTable.Rows.Add(vRow);
@@ -617,7 +622,8 @@ namespace Imports
 					}
 				}
 			}
-			returnstring = "C:\\TESTIMP\\";
+			if (returnstring == "")
+				returnstring = "C:\\TESTIMP\\";
 			return returnstring;
 		}
 
@@ -862,6 +868,11 @@ namespace Imports
 			SW.Flush();
 			SW.Close();
 			webBrowser1.Visible = true;
+			if (fs != null)
+			{
+				fs.Close();
+				File.Delete(fs.Name);
+			}
 			fs = new FileStream(path,FileMode.Open);
 			webBrowser1.DocumentStream = fs;
 			

@@ -57,10 +57,10 @@ namespace Imports
 			strR4 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CAL_DUT_YR"]));
 			lstFile.WriteLine("<tr><td></td><td>Calculated Duty</td><td>" +
 												strR3 + "</td><td>" + strR4 + "</td></tr>");
-			strR2 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY2_MO"]));
-			strR5 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY2_MO"]));
-			strR4 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY2_YR"]));
-			strRVY = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY2_YR"]));
+			strR2 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY1_MO"]));
+			strR5 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY2_MO"]));
+			strR4 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY1_YR"]));
+			strRVY = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_QY2_YR"]));
 			strR6 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_VAL_MO"]));
 			strR7 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_VAL_YR"]));
 			strR8 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["GEN_CHA_MO"]));
@@ -72,7 +72,7 @@ namespace Imports
 			if (namefile != "" && Unit2.Trim() != "Not Specified" && 
 				namefile != "CTY" && namefile != "DIST") 
 			{
-				lstFile.WriteLine("<tr><td rowspan=5>General Imports</td><td>1st Unit of quantity</td>" + 
+				lstFile.WriteLine("<tr><td rowspan=5>General Imports</td><td>1st Unit of quantity</td><td>" + 
 					strR2 + "</td><td>" + strR4 + "</td></tr>");
 				lstFile.WriteLine("<tr><td>Imports- " + Unit2 + "</td><td>" +
 					strR5 + "</td><td>" + strRVY + "</td></tr>");
@@ -103,13 +103,17 @@ namespace Imports
 														Convert.ToInt64(tempRec["CON_VAL_MO"])));
 			strRGY = string.Format("{0:###,###,###,###,##0}",(Convert.ToInt64(tempRec["CON_CHA_YR"])+
 															Convert.ToInt64(tempRec["CON_VAL_YR"])));
+			strR2 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY1_MO"]));
+			strR5 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY2_MO"]));
+			strR4 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY1_YR"]));
+			strRVY = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["CON_QY2_YR"]));
 	
 			if (namefile != "" && Unit2.Trim() != "Not Specified" &&
 				namefile != "CTY" && namefile != "DIST") 
 			{
-				lstFile.WriteLine("<tr><td rowspan=5>Imports by Consumption</td><td>1st Unit of quantity</td>" +
+				lstFile.WriteLine("<tr><td rowspan=5>Imports by Consumption</td><td>1st Unit of quantity</td><td>" +
 					strR2 + "</td><td>" + strR4 + "</td></tr>");
-				lstFile.WriteLine("<tr><td>Imports- " + Unit2 + "</td>" +
+				lstFile.WriteLine("<tr><td>Imports- " + Unit2 + "</td><td>" +
 					strR5 + "</td><td>" + strRVY + "</td></tr>");
 			} 
 			else if(namefile != "" && (namefile != "CTY" && namefile != "DIST")) 
@@ -121,7 +125,7 @@ namespace Imports
 			}
 			else 
 			{
-				lstFile.WriteLine("<tr><td rowspan=4>General Imports</td><td>1st Unit of quantity</td>" +
+				lstFile.WriteLine("<tr><td rowspan=4>Imports by Consumption</td><td>1st Unit of quantity</td><td>" +
 					strR2 + "</td><td>" + strR4 + "</td></tr>");
 			}
 			lstFile.WriteLine("<tr><td>Customs Value</td><td>" +
@@ -129,7 +133,7 @@ namespace Imports
 			lstFile.WriteLine("<tr><td>Charges</td><td>" +
 				strR8 + "</td><td>" + strR9 + "</td></tr>");
 			lstFile.WriteLine("<tr><td>C.I.F Value</td><td>" +
-				strR10 + "</td><td>" + strRGY + "</td><tr>");
+				strR10 + "</td><td>" + strRGY + "</td></tr>");
 			strR6 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["VES_VAL_MO"]));
 			strR7 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["VES_VAL_YR"]));
 			strR8 = string.Format("{0:###,###,###,###,##0}",Convert.ToInt64(tempRec["VES_WGT_MO"]));
@@ -328,13 +332,15 @@ namespace Imports
 					unit = "Liters";
 					break;
 				case "M2":
-					unit = "Square Centimeters";
+					unit = "Square Meters";
 					break;
 			}
 			return unit;
 		}
 		private void ShowStatusIndicators(string strMsg)
 		{	
+			if (fStatus != null)
+				fStatus.Dispose();
 			fStatus = new frmStatus();
 			fStatus.Show(strMsg);
 
@@ -357,6 +363,7 @@ namespace Imports
 			lblDistrict.Text = "";
 
 			StreamReader deReader1 = null;
+			FileStream fs = null;
 			int offset = 0;
 			string inpLine = "";
 			string drivename = mycdrom.Driveletter+"REF\\"; 
@@ -364,10 +371,11 @@ namespace Imports
 			int st_length;
 			Code4 d_code = new Code4();
 			d_code.autoOpen = 0;
+			Data4 db1 = null;
 		try
 		{
 			string districtCode = pDistCode;
-			Data4 db1 = new Data4(d_code,fileName);
+			db1 = new Data4(d_code,fileName);
 			Index4 ind = new Index4(db1,fileName);
 			Tag4 tag = new Tag4(db1,"DISTCOMM");
             if (strdidSearch == "NO") commodity = comboCommodity.Items[comboCommodity.SelectedIndex].ToString().Substring(0, 10).Trim();
@@ -396,7 +404,7 @@ namespace Imports
 			byte[] details = new byte[689];                   //Total Length of detl file
 			fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
 			FileInfo f = new FileInfo(fileName + ".TXT");
-			FileStream fs = f.OpenRead();
+			fs = f.OpenRead();
 			if (deArray1.Count > 0) 
 			{
 				lblSelectedFile.Text = "Detail File";
@@ -456,12 +464,18 @@ namespace Imports
 						MessageBoxButtons.OK ,MessageBoxIcon.Information);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				label1.Text = "";
+				this.HideStatusIndicators();
+				MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			finally 
 			{
+				if (db1 != null)
+					db1.close();
+				if (fs != null)
+					fs.Close();
 				if (deReader1 != null) 
 				{
 					deReader1.Close();
@@ -481,6 +495,7 @@ namespace Imports
 			lblDistrict.Text = "";
 
 			StreamReader deReader1 = null;
+			FileStream fs = null;
 			int offset = 0;
 			string inpLine = "";
 			string drivename = mycdrom.Driveletter+"REF\\"; 
@@ -488,10 +503,11 @@ namespace Imports
 			int st_length;
 			Code4 d_code = new Code4();
 			d_code.autoOpen = 0;
+			Data4 db1 = null;
 			try
 			{
 				string countryCode = pCtyCode;
-				Data4 db1 = new Data4(d_code,fileName);
+				db1 = new Data4(d_code,fileName);
 				Index4 ind = new Index4(db1,fileName);
 				Tag4 tag = new Tag4(db1,"CTYCOMM");
                 if (strdidSearch == "NO") commodity = comboCommodity.Items[comboCommodity.SelectedIndex].ToString().Substring(0, 10).Trim();
@@ -520,7 +536,7 @@ namespace Imports
 					byte[] details = new byte[689];                 //Total Length of detl file
 					fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
 					FileInfo f = new FileInfo(fileName + ".TXT");
-					FileStream fs = f.OpenRead();
+					fs = f.OpenRead();
 					if (deArray1.Count > 0) 
 					{
 						lblSelectedFile.Text = "Detail File";
@@ -577,12 +593,18 @@ namespace Imports
 										MessageBoxButtons.OK ,MessageBoxIcon.Information);
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				label1.Text = "";
+				this.HideStatusIndicators();
+				MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			finally 
 			{
+				if (db1 != null)
+					db1.close();
+				if (fs != null)
+					fs.Close();
 				if (deReader1 != null) 
 				{
 					this.HideStatusIndicators();
@@ -605,6 +627,7 @@ namespace Imports
 			cc_list.Add("*All Countries*");
 			aCodeCountry.Add("00");
 			StreamReader deReader1 = null;
+			FileStream fs = null;
 			int offset = 0;
 			string commodity;
 			string inpLine = "";
@@ -626,7 +649,7 @@ namespace Imports
 				db1.close();
 				fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
 				FileInfo f = new FileInfo(fileName + ".TXT");
-				FileStream fs = f.OpenRead();
+				fs = f.OpenRead();
 				long position = (recordN-1)*690;     
 				bool detlrec = true;
 
@@ -671,12 +694,16 @@ namespace Imports
 				Norec = "YES";
 				this.HideStatusIndicators();
 			}
-			catch
+			catch (Exception ex)
 			{
 				label1.Text = "";
+				this.HideStatusIndicators();
+				MessageBox.Show("Detail records could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
 			}
 			finally 
 			{
+				if (fs != null)
+					fs.Close();
 				if (deReader1 != null) 
 				{
 					deReader1.Close();

@@ -250,6 +250,7 @@ namespace Imports {
                 for (row = 0; row < dataGridView1.RowCount; row++) {
                     txtDocument.Text = "<tr align=right>";
                     myStreamWriter.Write(txtDocument.Text.ToString());
+                    txtDocument.Text = "";
                     for (col = 0; col < SelectedFile.Columns.Count; col++) {
                         Fld = SelectedFile.Columns[col].ToString();
                         txtDocument.Text = txtDocument.Text + "<td><font size=2>" + dataGridView1.Rows[row].Cells[Fld].Value.ToString() + "</font></td>";
@@ -311,20 +312,20 @@ namespace Imports {
 
                 cType = SelectedFile.Columns[1].ColumnName.ToString();
                 for (row = 0; row < dataGridView1.Rows.Count; row++) {
-                    txtDocument.Text = "<" + cType + ">" + dataGridView1.Rows[row].Cells[cType].Value.ToString() + Environment.NewLine;
+                    txtDocument.Text = "<" + cType + ">" + System.Security.SecurityElement.Escape(dataGridView1.Rows[row].Cells[cType].Value.ToString()) + Environment.NewLine;
                     myStreamWriter.Write(txtDocument.Text.ToString());
                     txtDocument.Text = "";
-                    for (col = 0; col < SelectedFile.Columns.Count - 1; col++) {
+                    for (col = 0; col < SelectedFile.Columns.Count; col++) {
                         if (col == 2) {
                             fld = SelectedFile.Columns[col].ColumnName.ToString();
                             txtDocument.Text = txtDocument.Text +
-                                               "   <" + fld + ">" + '"' + dataGridView1.Rows[row].Cells[col].Value.ToString() + '"' +
+                                               "   <" + fld + ">" + '"' + System.Security.SecurityElement.Escape(dataGridView1.Rows[row].Cells[col].Value.ToString()) + '"' +
                                                "</" + fld + ">" + Environment.NewLine;
                         }
                         if (col != 1 && col != 2) {
                             fld = SelectedFile.Columns[col].ColumnName.ToString();
                             txtDocument.Text = txtDocument.Text +
-                                               "   <" + fld + ">" + dataGridView1.Rows[row].Cells[col].Value.ToString() +
+                                               "   <" + fld + ">" + System.Security.SecurityElement.Escape(dataGridView1.Rows[row].Cells[col].Value.ToString()) +
                                                "</" + fld + ">" + Environment.NewLine;
                         }
                     }
@@ -372,6 +373,7 @@ namespace Imports {
 
             // Specify the font and printing position
             if (OptPrt == "Disp") {
+                Ft.Dispose();
                 Ft = new Font("Courier New", 8);
             }
 
@@ -402,12 +404,14 @@ namespace Imports {
             // If there are still more characters remaining to be output
             // then set the "HasMorePages" property to true, otherwise set it
             // back to false and reset the char pointer to 0 ready for next time
-            if (intCurrentChar < txtDocument.Text.Length - 1) {
+            if (intCurrentChar < txtDocument.Text.Length) {
                 e.HasMorePages = true;
             } else {
                 e.HasMorePages = false;
                 intCurrentChar = 0;
             }
+            Ft.Dispose();
+            myFormat.Dispose();
         }
         private void fCallReport(string pReport) {
             lblCategory.Visible = false;
@@ -584,14 +588,14 @@ namespace Imports {
 
                     units1 = Unit1 + "      ";
                     units2 = Unit2 + "    ";
-                    utq1_01 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_QY1_MO"])) + "               ";
-                    utq2_01 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_QY2_MO"])) + "               ";
-                    uintv_01 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_MO"])) + "                ";
-                    utot_01 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_MO"]) + Convert.ToInt32(transactionRows[i]["GEN_CHA_MO"])) + "             ";
-                    utq1_12 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_QY1_YR"])) + "             ";
-                    utq2_12 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_QY2_YR"])) + "            ";
-                    uintv_12 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"])) + "            ";
-                    utot_12 = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]) + Convert.ToInt32(transactionRows[i]["GEN_CHA_YR"]));
+                    utq1_01 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_QY1_MO"])) + "               ";
+                    utq2_01 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_QY2_MO"])) + "               ";
+                    uintv_01 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_MO"])) + "                ";
+                    utot_01 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_MO"]) + Convert.ToInt64(transactionRows[i]["GEN_CHA_MO"])) + "             ";
+                    utq1_12 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_QY1_YR"])) + "             ";
+                    utq2_12 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_QY2_YR"])) + "            ";
+                    uintv_12 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"])) + "            ";
+                    utot_12 = String.Format("{0:0}", Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(transactionRows[i]["GEN_CHA_YR"]));
 
                     ctcards_01 = ctcards_01 + Convert.ToInt64(transactionRows[i]["CARDS_MO"]);
                     ctqt1_01 = ctqt1_01 + Convert.ToInt64(transactionRows[i]["GEN_QY1_MO"]);
@@ -605,7 +609,7 @@ namespace Imports {
                     ctval_12 = ctval_12 + Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]);
                     ctval_12_12 = ctval_12_12 + Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(transactionRows[i]["GEN_CHA_YR"]);
 
-                    txtDocument.Text = txtDocument.Text + ctry_tot_sc.Substring(0, 7) + "," + commodity + "," + transactionRows[i]["CTY_SUBCO"].ToString() + "," + dist + "," +
+                    txtDocument.Text = txtDocument.Text + '"' + ctry_tot_sc.Substring(0, 7) + '"' + "," + commodity + "," + transactionRows[i]["CTY_SUBCO"].ToString() + "," + '"' + dist + '"' + "," +
                             units1 + "," + units2 + "," + ucards_01 + "," + utq1_01 + ","
                             + utq2_01 + "," + uintv_01 + "," + utot_01 + "," + ucards_12 + "," +
                             utq1_12 + "," + utq2_12 + "," + uintv_12 + "," + utot_12 + Environment.NewLine;
@@ -625,11 +629,11 @@ namespace Imports {
 
                 if (transactionRows.Length != 1)
                     txtDocument.Text = txtDocument.Text + ",,," + "Total" + ",,," +
-                     String.Format("{0:###,###,###,###,##0}", ctcards_01) + "," + String.Format("{0:###,###,###,###,##0}", ctqt1_01) +
-                     "," + String.Format("{0:###,###,###,###,##0}", ctqt2_01) + "," + String.Format("{0:###,###,###,###,##0}", ctval_01) +
-                     "," + String.Format("{0:###,###,###,###,##0}", ctval_01_12) + "," + String.Format("{0:###,###,###,###,##0}", ctcards_12) +
-                     "," + String.Format("{0:###,###,###,###,##0}", ctqt1_12) + "," + String.Format("{0:###,###,###,###,##0}", ctqt2_12) +
-                     "," + String.Format("{0:###,###,###,###,##0}", ctval_12) + "," + String.Format("{0:###,###,###,###,##0}", ctval_12_12) + Environment.NewLine;
+                     String.Format("{0:0}", ctcards_01) + "," + String.Format("{0:0}", ctqt1_01) +
+                     "," + String.Format("{0:0}", ctqt2_01) + "," + String.Format("{0:0}", ctval_01) +
+                     "," + String.Format("{0:0}", ctval_01_12) + "," + String.Format("{0:0}", ctcards_12) +
+                     "," + String.Format("{0:0}", ctqt1_12) + "," + String.Format("{0:0}", ctqt2_12) +
+                     "," + String.Format("{0:0}", ctval_12) + "," + String.Format("{0:0}", ctval_12_12) + Environment.NewLine;
                 else
                     txtDocument.Text = txtDocument.Text + Environment.NewLine;
 
@@ -638,11 +642,11 @@ namespace Imports {
 
             // Display total of all records
             txtDocument.Text = txtDocument.Text + ",,," + "Commodity Total" + ",,," +
-                  String.Format("{0:###,###,###,###,##0}", gtcards_01) + "," + String.Format("{0:###,###,###,###,##0}", gtqt1_01) +
-                  "," + String.Format("{0:###,###,###,###,##0}", gtqt2_01) + "," + String.Format("{0:###,###,###,###,##0}", gtval_01) +
-                  "," + String.Format("{0:###,###,###,###,##0}", gtval_01_12) + "," + String.Format("{0:###,###,###,###,##0}", gtcards_12) +
-                  "," + String.Format("{0:###,###,###,###,##0}", gtqt1_12) + "," + String.Format("{0:###,###,###,###,##0}", gtqt2_12) +
-                  "," + String.Format("{0:###,###,###,###,##0}", gtval_12) + "," + String.Format("{0:###,###,###,###,##0}", gtval_12_12) + Environment.NewLine;
+                  String.Format("{0:0}", gtcards_01) + "," + String.Format("{0:0}", gtqt1_01) +
+                  "," + String.Format("{0:0}", gtqt2_01) + "," + String.Format("{0:0}", gtval_01) +
+                  "," + String.Format("{0:0}", gtval_01_12) + "," + String.Format("{0:0}", gtcards_12) +
+                  "," + String.Format("{0:0}", gtqt1_12) + "," + String.Format("{0:0}", gtqt2_12) +
+                  "," + String.Format("{0:0}", gtval_12) + "," + String.Format("{0:0}", gtval_12_12) + Environment.NewLine;
 
             myStreamWriter.Write(txtDocument.Text.ToString());
         }

@@ -123,17 +123,17 @@ namespace Imports
                         ValYrA = ValYrA + Convert.ToInt64(foundRows1[i]["CON_VAL_YR"]);
                         CalYrA = CalYrA + Convert.ToInt64(foundRows1[i]["CAL_DUT_YR"]);
                     }
-                    txtDocument.Text = txtDocument.Text + descCountry.ToString() + "," + DescriptionCode + "," + Unit1a + "," + Unit2a + ","
-                        + string.Format("{0:###,###,###,###,##0}", CardsMoA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", IQ1MoA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", IQ2MoA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", ValMoA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", CalMoA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", CardsYrA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", IQ1YrA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", IQ2YrA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", ValYrA) + ","
-                        + string.Format("{0:###,###,###,###,##0}", CalYrA) + ","
+                    txtDocument.Text = txtDocument.Text + '"' + descCountry.ToString() + '"' + "," + DescriptionCode + "," + Unit1a + "," + Unit2a + ","
+                        + string.Format("{0:0}", CardsMoA) + ","
+                        + string.Format("{0:0}", IQ1MoA) + ","
+                        + string.Format("{0:0}", IQ2MoA) + ","
+                        + string.Format("{0:0}", ValMoA) + ","
+                        + string.Format("{0:0}", CalMoA) + ","
+                        + string.Format("{0:0}", CardsYrA) + ","
+                        + string.Format("{0:0}", IQ1YrA) + ","
+                        + string.Format("{0:0}", IQ2YrA) + ","
+                        + string.Format("{0:0}", ValYrA) + ","
+                        + string.Format("{0:0}", CalYrA) + ","
                         + ImpPort + Environment.NewLine;
                 }
 
@@ -211,7 +211,7 @@ namespace Imports
 
                 String UnitQy1 = dr3[0]["UNIT_QY1"].ToString();
                 String UnitQy2 = dr3[0]["UNIT_QY2"].ToString();
-                if (Unit2.Trim() != "")
+                if (UnitQy2.Trim() != "")
                     UnitCountryCode1 = "Unit1 - " + fgetUnit(UnitQy1) + " and Unit2 - " + fgetUnit(UnitQy2);
                 else
                     UnitCountryCode1 = "Unit1 - " + fgetUnit(UnitQy1);
@@ -309,8 +309,8 @@ namespace Imports
                     GenValMoA = GenValMoA + Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]);
                     GenValYrA = GenValYrA + Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]);
 
-                    string Header1 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]) + Convert.ToInt32(foundRows[i]["GEN_CHA_MO"])) + "             ";
-                    string Header2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]) + Convert.ToInt32(foundRows[i]["GEN_CHA_YR"]));
+                    string Header1 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_MO"])) + "             ";
+                    string Header2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_YR"]));
 
                     string ImportsPort = i.ToString().Trim();
                     if (i > 0)

@@ -45,7 +45,7 @@ namespace Imports
                 DataRow[] row = cTable.Select("COMMODITY='" + lblSummCom.Text.Substring(0, 10) + "'");
                 string u1 = row[0]["UNIT_QY1"].ToString();
                 string u2 = row[0]["UNIT_QY2"].ToString();
-                if (Unit2.Trim() != "")
+                if (u2.Trim() != "")
                     HeaderLabel = "Unit1 - " + fgetUnit(u1) + " and Unit2 - " + fgetUnit(u2);
                 else
                     HeaderLabel = "Unit1 - " + fgetUnit(u1);
@@ -136,7 +136,7 @@ namespace Imports
                                 "<td>" + qty2Yr + "</td>" +
                                 "<td>" + valYr + "</td>" +
                                 "<td>" + dutYr + "</td>" +
-                                "<td header='RP " + Row + "'>" + rate + "</td></tr>");
+                                "<td header='RP " + Row + "'>" + foundRows[i]["RATE_PROV"].ToString() + "</td></tr>");
 
                         }
                         else
@@ -152,7 +152,7 @@ namespace Imports
                                  "<td header='Y Y2 " + TwoDigLevel + "'>" + qty2Yr + "</td>" +
                                  "<td header='Y Y3 " + TwoDigLevel + "'>" + valYr + "</td>" +
                                  "<td header='Y Y4 " + TwoDigLevel + "'>" + dutYr + "</td>" +
-                                 "<td header='RP " + Row + "'>" + rate + "</td></tr>");
+                                 "<td header='RP " + Row + "'>" + foundRows[i]["RATE_PROV"].ToString() + "</td></tr>");
                         }
                     }
                     //Rows grand total

@@ -62,11 +62,14 @@ namespace Imports
                     HideStatusIndicators();
                     MessageBox.Show("No Commodity found for this selected area!!!", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
+                data.close();
             }
 
-            catch
+            catch (Exception ex)
             {
                 label1.Text = "";
+                HideStatusIndicators();
+                MessageBox.Show("The commodities of this area could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
             }
             finally
             {
@@ -305,7 +308,7 @@ namespace Imports
                     //from main import file
                     drows = dTable.Select("COMMODITY='" + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString() +
                         "' and CTY_NAME='" + tpartner + "' and DIST_NAME='" + tdist + "'");
-                    lblCountry.Text = "Exports from " + tpartner + " Through " + tdist + " Customs District";
+                    lblCountry.Text = "Imports from " + tpartner + " Through " + tdist + " Customs District";
                 }
                 DataRow[] crows = cTable.Select("COMMODITY='" + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString() + "'");
                 lblSelectedComm.Text = drows[0]["COMMODITY"].ToString(); //Comdity

@@ -67,9 +67,10 @@ namespace Imports
                     else if (this.webBrowser1.Visible)
                     {
                         // FilterIndex is 1-based, and index 1 is HTML in both browser filters. Any
-                        // other choice goes to SaveReportAsCSV. For example, picking "All files"
-                        // on a report gives index 3, and that choice produces CSV output.
-                        if (this.sdlgFile.FilterIndex == 1)
+                        // other choice on a report goes to SaveReportAsCSV. For example, picking
+                        // "All files" on a report gives index 3, and that choice produces CSV
+                        // output; any other page is written as HTML.
+                        if (this.sdlgFile.FilterIndex == 1 || !this.lblSelectedFile.Text.StartsWith("Report"))
                         {
                             writer.Write(this.fShownPage());
                         }
@@ -103,8 +104,8 @@ namespace Imports
 
         /// <summary>
         /// Opens Form2 with a commodity list chosen for the current view. The concordance view is
-        /// excluded. flag stays false only when a detail view by country or district has no area
-        /// selected, and in that case the dialog is not shown.
+        /// excluded. flag is false when a detail view by country or district has no area selected,
+        /// or when neither commodity list is showing, and in that case the dialog is not shown.
         /// </summary>
         private void menuItem13_Click(object sender, EventArgs e)
         {
@@ -146,6 +147,10 @@ namespace Imports
                     else if (this.comboCommodity.Visible)
                     {
                         this.frmSearch = new Form2(this.aHS, "Summary", this.comboChoice.SelectedIndex, "");
+                    }
+                    else
+                    {
+                        flag = false;
                     }
                 }
                 if (flag)
