@@ -49,17 +49,20 @@ static class Ui
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     if (f.Modal && f.Visible && !answered.Contains(f))
                     {
-                        if (answers.Count > 0)
+                        if (!waiting.ContainsKey(f))
+                            waiting[f] = DateTime.Now;
+                        else if (answers.Count > 0 && DateTime.Now - waiting[f] > TimeSpan.FromSeconds(0.5))
                         {
+                            // Answered once it has settled, as a user does: Mono's file dialog
+                            // can hang when it is answered while it still lists its folder.
+                            waiting.Remove(f);
                             answered.Add(f);
                             EventHandler hidden = null;
                             hidden = (s2, e2) => { if (!f.Visible) { answered.Remove(f); f.VisibleChanged -= hidden; } };
                             f.VisibleChanged += hidden;
                             answers.Dequeue()(f);
                         }
-                        else if (!waiting.ContainsKey(f))
-                            waiting[f] = DateTime.Now;
-                        else if (DateTime.Now - waiting[f] > TimeSpan.FromSeconds(5))
+                        else if (answers.Count == 0 && DateTime.Now - waiting[f] > TimeSpan.FromSeconds(5))
                         {
                             List<string> said = new List<string>();
                             unexpected = "An unexpected dialog: " + f.Text;
