@@ -79,7 +79,7 @@ public class ProgramTests
             Assert.Equal(2, Ui.Rows(form));
             Ui.Get<Button>(form, "btnResetSearch").PerformClick();
             Assert.Equal(8, Ui.Rows(form));
-            Ui.Click(form, "menuItem11");
+            Ui.Click(form, "menuOpenCountry");
             search.Text = "CH";
             Assert.Equal("CHINA", Ui.Cell(form, 0, "CTY_NAME").Trim());
             Assert.Equal(1, Ui.Rows(form));
@@ -256,22 +256,22 @@ public class ProgramTests
         {
             Form1 form = Ui.Start();
             TextBox search = Ui.Get<TextBox>(form, "textBoxSearch");
-            Ui.Click(form, "menuItem11");
+            Ui.Click(form, "menuOpenCountry");
             Assert.Equal("Country File", Ui.Get<Label>(form, "lblSelectedFile").Text);
             Assert.Equal(7, Ui.Rows(form));
             search.Text = "GER";
             Ui.Click(form, "menuDisplayRec");
             Assert.Contains("Imports from GERMANY", Ui.Page(form));
             Ui.Click(form, "menuRetBrowse");
-            Ui.Click(form, "menuItem11");
+            Ui.Click(form, "menuOpenCountry");
             Assert.Equal(7, Ui.Rows(form));
-            Ui.Click(form, "menuItem12");
+            Ui.Click(form, "menuOpenDistrict");
             Assert.Equal("District File", Ui.Get<Label>(form, "lblSelectedFile").Text);
             search.Text = "27";
             Ui.Click(form, "menuDisplayRec");
             Assert.Contains("District - LOS ANGELES, CA", Ui.Page(form));
             Ui.Click(form, "menuRetBrowse");
-            Ui.Click(form, "menuItem12");
+            Ui.Click(form, "menuOpenDistrict");
             Assert.Equal(6, Ui.Rows(form));
             form.Close();
         });
@@ -283,7 +283,7 @@ public class ProgramTests
         Ui.Run(() =>
         {
             Form1 form = Ui.Start();
-            Ui.Click(form, "menuItem10");
+            Ui.Click(form, "menuOpenConcordance");
             Assert.Equal("Concordance File", Ui.Get<Label>(form, "lblSelectedFile").Text);
             Assert.Equal(8, Ui.Rows(form));
             Ui.Choose(form, "comboConcord", "End Use");
@@ -366,7 +366,7 @@ public class ProgramTests
             Ui.Pick(form, 4);
             string path = Ui.Temp(".csv");
             Ui.Answer(Ui.SaveAs(path, 1));
-            Ui.Click(form, "menuItem3");
+            Ui.Click(form, "menuDownload4Digit");
             string[] lines = File.ReadAllLines(path);
             Assert.Equal(3, lines.Length);
             Assert.StartsWith("\"COMMODITY\",\"COMM_DESC\"", lines[0]);
@@ -375,7 +375,7 @@ public class ProgramTests
             Ui.Click(form, "menuDetailFile");
             path = Ui.Temp(".txt");
             Ui.Answer(Ui.SaveAs(path, 2));
-            Ui.Click(form, "menuItem2");
+            Ui.Click(form, "menuDownload2Digit");
             lines = File.ReadAllLines(path);
             Assert.Equal(7, lines.Length);
             Assert.StartsWith("\"COMMODITY(10)\",\"CTY_CODE(4)\"", lines[0]);
@@ -398,7 +398,7 @@ public class ProgramTests
                 Ui.Press("OK")(f);
             });
             Ui.Answer(Ui.SaveAs(path, 1));
-            Ui.Click(form, "menuItem6");
+            Ui.Click(form, "menuDownloadArea");
             string[] lines = File.ReadAllLines(path);
             Assert.Equal(4, lines.Length);
             Assert.All(lines.Skip(1), l => Assert.StartsWith(",\"3510\",", l.Substring(12)));
@@ -543,7 +543,7 @@ public class ProgramTests
         {
             Form1 form = Ui.Start();
             Ui.Answer(Ui.Press("Cancel"));
-            Ui.Click(form, "menuItem6");
+            Ui.Click(form, "menuDownloadArea");
             Assert.Equal("", form.AreaSelected);
             form.Close();
         });

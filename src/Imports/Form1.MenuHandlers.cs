@@ -3,7 +3,7 @@
  * dialog and save whatever view is showing. The text of lblSelectedFile works as shared state:
  * handlers compare it with "Summary File", "Detail File", "Country File", "District File",
  * "Concordance File" or a "Report" prefix to decide which controls to show and which list to pass
- * to Form2. After the modal search returns, menuItem13_Click reads m_commoditySelected and uses it
+ * to Form2. After the modal search returns, menuSearch_Click reads m_commoditySelected and uses it
  * to reposition combo10 or comboCommodity. Saving picks its file filter from whether the grid or
  * the web browser is visible, then writes through SaveBrowseRecords, the page written for the
  * browser or SaveReportAsCSV.
@@ -24,7 +24,7 @@ namespace Imports
         /// grid-only view offers CSV, HTML, TXT and XML. A report in the browser offers HTML or
         /// CSV, and any other browser page offers only HTML.
         /// </summary>
-        private void menuItem8_Click(object sender, EventArgs e)
+        private void menuSaveAs_Click(object sender, EventArgs e)
         {
             string filename = "";
             this.sdlgFile.DefaultExt = "txt";
@@ -97,7 +97,7 @@ namespace Imports
             }
         }
 
-        private void menuItem14_Click(object sender, EventArgs e)
+        private void menuDisplayRec_Click(object sender, EventArgs e)
         {
             this.fPrepareDetailRec();
         }
@@ -107,7 +107,7 @@ namespace Imports
         /// excluded. flag is false when a detail view by country or district has no area selected,
         /// or when neither commodity list is showing, and in that case the dialog is not shown.
         /// </summary>
-        private void menuItem13_Click(object sender, EventArgs e)
+        private void menuSearch_Click(object sender, EventArgs e)
         {
             if (this.lblSelectedFile.Text != "Concordance File")
             {
@@ -228,7 +228,7 @@ namespace Imports
         /// Resets to the detail view, with choice 0 and the first commodity. combo10 is shown and
         /// enabled again after the setup calls, so it stays visible whatever those calls set.
         /// </summary>
-        private void menuItem15_Click(object sender, EventArgs e)
+        private void menuDetailFile_Click(object sender, EventArgs e)
         {
             this.comboChoice.SelectedIndex = 0;
             this.combo10.Visible = true;
@@ -248,7 +248,7 @@ namespace Imports
         /// <summary>
         /// Switches to the summary view and hides the concordance list if it is showing.
         /// </summary>
-        private void menuItem17_Click(object sender, EventArgs e)
+        private void menuSummaryFile_Click(object sender, EventArgs e)
         {
             this.comboChoice.Visible = false;
             this.comboArea.Visible = true;
@@ -262,14 +262,14 @@ namespace Imports
             }
         }
 
-        private void menuItem16_Click(object sender, EventArgs e)
+        private void menuRetBrowse_Click(object sender, EventArgs e)
         {
             this.fbtnReturn_menuReturn();
         }
 
         /// <summary>
         /// Restores the browse controls after a record or report view, choosing them by the current
-        /// label text. The concordance branch repeats the steps of menuItem17_Click.
+        /// label text. The concordance branch repeats the steps of menuSummaryFile_Click.
         /// </summary>
         private void fbtnReturn_menuReturn()
         {
@@ -323,7 +323,7 @@ namespace Imports
         /// The label is set to "Report IM145" after fCallReport runs. The "Report" prefix checks in
         /// the save and search handlers depend on this text.
         /// </summary>
-        private void menuItem19_Click(object sender, EventArgs e)
+        private void menuIM145_Click(object sender, EventArgs e)
         {
             this.btnSelectArea.Visible = false;
             this.fCallReport("IM145");
@@ -335,7 +335,7 @@ namespace Imports
             this.menuReport.Visible = true;
         }
 
-        private void menuItem20_Click(object sender, EventArgs e)
+        private void menuIM146_Click(object sender, EventArgs e)
         {
             this.btnSelectArea.Visible = false;
             this.fCallReport("IM146");

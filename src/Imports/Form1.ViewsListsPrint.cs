@@ -61,22 +61,22 @@ namespace Imports
         }
 
         #region "Download"
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void menuDownload2Digit_Click(object sender, EventArgs e)
         {
             this.fDownloadCommodity(2);
         }
 
-        private void menuItem3_Click(object sender, EventArgs e)
+        private void menuDownload4Digit_Click(object sender, EventArgs e)
         {
             this.fDownloadCommodity(4);
         }
 
-        private void menuItem4_Click(object sender, EventArgs e)
+        private void menuDownload6Digit_Click(object sender, EventArgs e)
         {
             this.fDownloadCommodity(6);
         }
 
-        private void menuItem5_Click(object sender, EventArgs e)
+        private void menuDownload10Digit_Click(object sender, EventArgs e)
         {
             this.fDownloadCommodity(10);
         }
@@ -89,7 +89,7 @@ namespace Imports
             this.fCallSaveRecord(this.dataGridView1.Rows[this.dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString().Substring(0, pDigits));
         }
 
-        private void menuItem6_Click(object sender, EventArgs e)
+        private void menuDownloadArea_Click(object sender, EventArgs e)
         {
             ArrayList aArea = this.fAreaList(this.arrCodeCountry, this.arrDescCountry);
             aArea.AddRange(this.fAreaList(this.arrCodeDistrict, this.arrDescDistrict));
@@ -183,7 +183,7 @@ namespace Imports
         /// Prints the report or record page shown: its text goes to txtDocument, which
         /// pdoc_PrintPage pages on the printer chosen.
         /// </summary>
-        private void menuItem7_Click(object sender, EventArgs e)
+        private void menuPrint_Click(object sender, EventArgs e)
         {
             this.OptPrt = this.lblSelectedFile.Text.StartsWith("Report") ? "Rpt" : "Disp";
             string page = this.fShownPage();
@@ -207,7 +207,7 @@ namespace Imports
         }
 
         #region "Country, District and Concordance lists"
-        private void menuItem10_Click(object sender, EventArgs e)
+        private void menuOpenConcordance_Click(object sender, EventArgs e)
         {
             if (this.conTable.Columns.Count == 0)
             {
@@ -223,13 +223,13 @@ namespace Imports
             this.comboConcord.SelectedIndex = 0;
         }
 
-        private void menuItem11_Click(object sender, EventArgs e)
+        private void menuOpenCountry_Click(object sender, EventArgs e)
         {
             this.fOpenList(this.ctyTable, "Country File");
             this.fAddSelSearch("Country");
         }
 
-        private void menuItem12_Click(object sender, EventArgs e)
+        private void menuOpenDistrict_Click(object sender, EventArgs e)
         {
             this.fOpenList(this.distTable, "District File");
             this.fAddSelSearch("District");
@@ -301,7 +301,7 @@ namespace Imports
         }
 
         /// <summary>
-        /// Go: lists the commodities of the chosen area in comboCommodity, sorted as menuItem13_Click
+        /// Go: lists the commodities of the chosen area in comboCommodity, sorted as menuSearch_Click
         /// expects; picking one shows its detail records there.
         /// </summary>
         private void btnSelectArea_Click(object sender, EventArgs e)

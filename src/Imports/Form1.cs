@@ -42,17 +42,17 @@ namespace Imports
         private MenuItem menuFile;
         private MenuItem mnuExit;
         private MenuItem menuSaveCommodity;
-        private MenuItem menuItem2;
-        private MenuItem menuItem3;
-        private MenuItem menuItem4;
-        private MenuItem menuItem5;
-        private MenuItem menuItem6;
+        private MenuItem menuDownload2Digit;
+        private MenuItem menuDownload4Digit;
+        private MenuItem menuDownload6Digit;
+        private MenuItem menuDownload10Digit;
+        private MenuItem menuDownloadArea;
         private MenuItem menuopenFile;
         private MenuItem menuPrint;
         private MenuItem menuSaveAs;
-        private MenuItem menuItem10;
-        private MenuItem menuItem11;
-        private MenuItem menuItem12;
+        private MenuItem menuOpenConcordance;
+        private MenuItem menuOpenCountry;
+        private MenuItem menuOpenDistrict;
         private MenuItem menuSearch;
         private MenuItem menuDisplayRec;
         private MenuItem menuDetailFile;
@@ -135,15 +135,15 @@ namespace Imports
             this.mnuMain = new MainMenu(this.components);
             this.menuFile = new MenuItem();
             this.menuSaveCommodity = new MenuItem();
-            this.menuItem2 = new MenuItem();
-            this.menuItem3 = new MenuItem();
-            this.menuItem4 = new MenuItem();
-            this.menuItem5 = new MenuItem();
-            this.menuItem6 = new MenuItem();
+            this.menuDownload2Digit = new MenuItem();
+            this.menuDownload4Digit = new MenuItem();
+            this.menuDownload6Digit = new MenuItem();
+            this.menuDownload10Digit = new MenuItem();
+            this.menuDownloadArea = new MenuItem();
             this.menuopenFile = new MenuItem();
-            this.menuItem10 = new MenuItem();
-            this.menuItem11 = new MenuItem();
-            this.menuItem12 = new MenuItem();
+            this.menuOpenConcordance = new MenuItem();
+            this.menuOpenCountry = new MenuItem();
+            this.menuOpenDistrict = new MenuItem();
             this.menuPrint = new MenuItem();
             this.menuSaveAs = new MenuItem();
             this.mnuExit = new MenuItem();
@@ -488,81 +488,81 @@ namespace Imports
             // 
             this.menuSaveCommodity.Index = 0;
             this.menuSaveCommodity.MenuItems.AddRange(new MenuItem[] {
-                this.menuItem2,
-                this.menuItem3,
-                this.menuItem4,
-                this.menuItem5,
-                this.menuItem6});
+                this.menuDownload2Digit,
+                this.menuDownload4Digit,
+                this.menuDownload6Digit,
+                this.menuDownload10Digit,
+                this.menuDownloadArea});
             this.menuSaveCommodity.Text = "Download Summary File";
             // 
-            // menuItem2
+            // menuDownload2Digit
             // 
-            this.menuItem2.Index = 0;
-            this.menuItem2.Text = "2-digit commodity";
-            this.menuItem2.Click += new EventHandler(this.menuItem2_Click);
+            this.menuDownload2Digit.Index = 0;
+            this.menuDownload2Digit.Text = "2-digit commodity";
+            this.menuDownload2Digit.Click += new EventHandler(this.menuDownload2Digit_Click);
             // 
-            // menuItem3
+            // menuDownload4Digit
             // 
-            this.menuItem3.Index = 1;
-            this.menuItem3.Text = "4-digit commodity";
-            this.menuItem3.Click += new EventHandler(this.menuItem3_Click);
+            this.menuDownload4Digit.Index = 1;
+            this.menuDownload4Digit.Text = "4-digit commodity";
+            this.menuDownload4Digit.Click += new EventHandler(this.menuDownload4Digit_Click);
             // 
-            // menuItem4
+            // menuDownload6Digit
             // 
-            this.menuItem4.Index = 2;
-            this.menuItem4.Text = "6-digit commodity";
-            this.menuItem4.Click += new EventHandler(this.menuItem4_Click);
+            this.menuDownload6Digit.Index = 2;
+            this.menuDownload6Digit.Text = "6-digit commodity";
+            this.menuDownload6Digit.Click += new EventHandler(this.menuDownload6Digit_Click);
             // 
-            // menuItem5
+            // menuDownload10Digit
             // 
-            this.menuItem5.Index = 3;
-            this.menuItem5.Text = "10-digit commodity";
-            this.menuItem5.Click += new EventHandler(this.menuItem5_Click);
+            this.menuDownload10Digit.Index = 3;
+            this.menuDownload10Digit.Text = "10-digit commodity";
+            this.menuDownload10Digit.Click += new EventHandler(this.menuDownload10Digit_Click);
             // 
-            // menuItem6
+            // menuDownloadArea
             // 
-            this.menuItem6.Index = 4;
-            this.menuItem6.Text = "All commodities for a country/district";
-            this.menuItem6.Click += new EventHandler(this.menuItem6_Click);
+            this.menuDownloadArea.Index = 4;
+            this.menuDownloadArea.Text = "All commodities for a country/district";
+            this.menuDownloadArea.Click += new EventHandler(this.menuDownloadArea_Click);
             // 
             // menuopenFile
             // 
             this.menuopenFile.Index = 1;
             this.menuopenFile.MenuItems.AddRange(new MenuItem[] {
-                this.menuItem10,
-                this.menuItem11,
-                this.menuItem12});
+                this.menuOpenConcordance,
+                this.menuOpenCountry,
+                this.menuOpenDistrict});
             this.menuopenFile.Text = "Open...";
             // 
-            // menuItem10
+            // menuOpenConcordance
             // 
-            this.menuItem10.Index = 0;
-            this.menuItem10.Text = "Concordance";
-            this.menuItem10.Click += new EventHandler(this.menuItem10_Click);
+            this.menuOpenConcordance.Index = 0;
+            this.menuOpenConcordance.Text = "Concordance";
+            this.menuOpenConcordance.Click += new EventHandler(this.menuOpenConcordance_Click);
             // 
-            // menuItem11
+            // menuOpenCountry
             // 
-            this.menuItem11.Index = 1;
-            this.menuItem11.Text = "Country";
-            this.menuItem11.Click += new EventHandler(this.menuItem11_Click);
+            this.menuOpenCountry.Index = 1;
+            this.menuOpenCountry.Text = "Country";
+            this.menuOpenCountry.Click += new EventHandler(this.menuOpenCountry_Click);
             // 
-            // menuItem12
+            // menuOpenDistrict
             // 
-            this.menuItem12.Index = 2;
-            this.menuItem12.Text = "District";
-            this.menuItem12.Click += new EventHandler(this.menuItem12_Click);
+            this.menuOpenDistrict.Index = 2;
+            this.menuOpenDistrict.Text = "District";
+            this.menuOpenDistrict.Click += new EventHandler(this.menuOpenDistrict_Click);
             // 
             // menuPrint
             // 
             this.menuPrint.Index = 2;
             this.menuPrint.Text = "Print...";
-            this.menuPrint.Click += new EventHandler(this.menuItem7_Click);
+            this.menuPrint.Click += new EventHandler(this.menuPrint_Click);
             // 
             // menuSaveAs
             // 
             this.menuSaveAs.Index = 3;
             this.menuSaveAs.Text = "Save as...";
-            this.menuSaveAs.Click += new EventHandler(this.menuItem8_Click);
+            this.menuSaveAs.Click += new EventHandler(this.menuSaveAs_Click);
             // 
             // mnuExit
             // 
@@ -574,31 +574,31 @@ namespace Imports
             // 
             this.menuSearch.Index = 1;
             this.menuSearch.Text = "&CommoditySearch";
-            this.menuSearch.Click += new EventHandler(this.menuItem13_Click);
+            this.menuSearch.Click += new EventHandler(this.menuSearch_Click);
             // 
             // menuDetailFile
             // 
             this.menuDetailFile.Index = 2;
             this.menuDetailFile.Text = "Commodity&Detail";
-            this.menuDetailFile.Click += new EventHandler(this.menuItem15_Click);
+            this.menuDetailFile.Click += new EventHandler(this.menuDetailFile_Click);
             // 
             // menuSummaryFile
             // 
             this.menuSummaryFile.Index = 3;
             this.menuSummaryFile.Text = "Commodity&Summary";
-            this.menuSummaryFile.Click += new EventHandler(this.menuItem17_Click);
+            this.menuSummaryFile.Click += new EventHandler(this.menuSummaryFile_Click);
             // 
             // menuDisplayRec
             // 
             this.menuDisplayRec.Index = 4;
             this.menuDisplayRec.Text = "D&isplayRecord";
-            this.menuDisplayRec.Click += new EventHandler(this.menuItem14_Click);
+            this.menuDisplayRec.Click += new EventHandler(this.menuDisplayRec_Click);
             // 
             // menuRetBrowse
             // 
             this.menuRetBrowse.Index = 5;
             this.menuRetBrowse.Text = "ReturnTo&Browse";
-            this.menuRetBrowse.Click += new EventHandler(this.menuItem16_Click);
+            this.menuRetBrowse.Click += new EventHandler(this.menuRetBrowse_Click);
             // 
             // menuReport
             // 
@@ -612,13 +612,13 @@ namespace Imports
             // 
             this.menuIM145.Index = 0;
             this.menuIM145.Text = "IM145";
-            this.menuIM145.Click += new EventHandler(this.menuItem19_Click);
+            this.menuIM145.Click += new EventHandler(this.menuIM145_Click);
             // 
             // menuIM146
             // 
             this.menuIM146.Index = 1;
             this.menuIM146.Text = "IM146";
-            this.menuIM146.Click += new EventHandler(this.menuItem20_Click);
+            this.menuIM146.Click += new EventHandler(this.menuIM146_Click);
             // 
             // btnSelectArea
             // 
