@@ -381,7 +381,7 @@ namespace Imports
   
 		}
 		
-		public string CommmoditySelected
+		public string CommoditySelected
 		{
 			get
 			{

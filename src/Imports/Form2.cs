@@ -3,7 +3,7 @@
  * back to the owning Form1. The constructor parses each incoming string into a code row and binds
  * one of two tables. lSelec records which table is bound, so the text handler filters that table's
  * DefaultView. The Select button, a double-click and Enter all go through fSelectSearch, which
- * writes the result to the owner's CommmoditySelected and closes the form. Cancel writes an empty
+ * writes the result to the owner's CommoditySelected and closes the form. Cancel writes an empty
  * string instead.
  */
 using System;
@@ -237,7 +237,7 @@ namespace Imports
             // The owner must be a Form1; a missing or different owner makes this cast or the
             // assignment below fail.
             Form1 F1 = (Form1)this.Owner;
-            F1.CommmoditySelected = tmpComm;
+            F1.CommoditySelected = tmpComm;
 
             this.Close();
 
@@ -251,7 +251,7 @@ namespace Imports
         private void btnCancel_Click(object sender, EventArgs e)
         {
             Form1 F1 = (Form1)this.Owner;
-            F1.CommmoditySelected = "";
+            F1.CommoditySelected = "";
 
             this.Close();
         }
