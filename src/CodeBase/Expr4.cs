@@ -90,7 +90,7 @@ namespace CodeBase
 				
 		public static explicit operator double (Expr4 a)
 		{
-			return (double) expr4double(a.expr);
+			return expr4double(a.expr);
 		}
 
 		public Data4 data()
@@ -153,7 +153,7 @@ namespace CodeBase
 		public short isNull()
 		{
 			// The forAdd argument is always passed as 1.
-			return expr4nullLow(expr, (short) 1);
+			return expr4nullLow(expr, 1);
 		}
 		public string source()
 		{

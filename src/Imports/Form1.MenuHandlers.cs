@@ -137,7 +137,6 @@ namespace Imports
                 }
                 else
                 {
-                    ArrayList aList = new ArrayList();
                     // The summary view searches ten-digit codes when combo10 is showing, and
                     // searches aHS when comboCommodity is showing.
                     if (this.combo10.Visible)
@@ -432,7 +431,7 @@ namespace Imports
                 dist = this.comboCTYDIST.Items[this.comboCTYDIST.SelectedIndex].ToString().Substring(30).Trim();
                 // Quotes are doubled in every value, and rows[0] below requires at least one
                 // matching detail row.
-                rows = this.dTable.Select(string.Concat(new string[] { "COMMODITY='", this.dataGridView1.Rows[this.dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString().Replace("'", "''"), "' and CTY_NAME='", country.Replace("'", "''"), "' and DIST_NAME='", dist.Replace("'", "''"), "'" }));
+                rows = this.dTable.Select("COMMODITY='" + this.dataGridView1.Rows[this.dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString().Replace("'", "''") + "' and CTY_NAME='" + country.Replace("'", "''") + "' and DIST_NAME='" + dist.Replace("'", "''") + "'");
                 this.DisplayRecord(this.lblSelectedComm.Text.Substring(0, 10), "NO", rows[0], "detail", "Grid");
             }
             else if (this.comboCTYDIST.DataSource == this.ctyTable)

@@ -170,7 +170,7 @@ namespace Imports
 			temp.Close();
 			webBrowser1.Visible = true;
 			fs = new FileStream (filePath,FileMode.Open);
-			webBrowser1.DocumentStream = (Stream)fs;
+			webBrowser1.DocumentStream = fs;
 			lblSummCom.Visible = false;
 			HideStatusIndicators();
 			detailOn = "COMMODITY";

@@ -183,10 +183,10 @@ namespace Imports
                 }
 
                 if (lSelec.ToString() == "HS")
-                    ((System.Data.DataTable)HSTable).DefaultView.RowFilter = strFilter;
+                    HSTable.DefaultView.RowFilter = strFilter;
 
                 else
-                    ((System.Data.DataTable)c10Table).DefaultView.RowFilter = strFilter;
+                    c10Table.DefaultView.RowFilter = strFilter;
 
             }
             else
@@ -194,10 +194,10 @@ namespace Imports
                 // Empty text and the Reset placeholder both clear the filter and show every row
                 // again.
                 if (lSelec.ToString() == "HS")
-                    ((System.Data.DataTable)HSTable).DefaultView.RowFilter = "";
+                    HSTable.DefaultView.RowFilter = "";
 
                 else
-                    ((System.Data.DataTable)c10Table).DefaultView.RowFilter = "";
+                    c10Table.DefaultView.RowFilter = "";
 
 
                 
