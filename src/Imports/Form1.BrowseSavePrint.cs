@@ -516,7 +516,6 @@ namespace Imports {
             string ctry_tot_sc, dist, units1, units2, ucards_01, ucards_12;
             string utq1_01, utq2_01, uintv_01, utot_01, utq1_12, utq2_12, uintv_12, utot_12;
             string commodity;
-            string Title = this.Text.ToString().Substring(this.Text.IndexOf("ise") + 5);
 
 
             txtDocument.Refresh();

@@ -12,8 +12,6 @@ namespace Imports
         public ArrayList fGetUniqueComm()
         {
             ArrayList tmpCommodities = new ArrayList();
-            ArrayList tmpUniqueComm = new ArrayList();
-            StreamReader sreader = null;
             string comdPath = mycdrom.Driveletter + "REF\\";
             string myPath = comdPath.Substring(0, comdPath.Length) + "IMP_DETL";
             int narea = comboArea.Items[comboArea.SelectedIndex].ToString().IndexOf("(");
@@ -71,14 +69,6 @@ namespace Imports
                 HideStatusIndicators();
                 MessageBox.Show("The commodities of this area could not be loaded." + Environment.NewLine + Environment.NewLine + "Exception: " + ex.Message);
             }
-            finally
-            {
-                if (sreader != null)
-                {
-                    HideStatusIndicators();
-                    sreader.Close();
-                }
-            }
 
             //Append description
             int n;
@@ -91,8 +81,7 @@ namespace Imports
             }
 
             //Add Footer totals for Comm, Area(I)
-            ArrayList tmpFooters = new ArrayList();
-            string tmpsgroup; string tmpstring; string tmpsitem;
+            string tmpsgroup; string tmpstring;
             string tmpsitem1; string tmpsitem2;
             ArrayList tmpBreakout = new ArrayList();
             int finDex = tmpCommodities.Count;
@@ -222,7 +211,6 @@ namespace Imports
         {
             int rowIndex;
             DataRow[] drows = new DataRow[1];
-            DataRow[] dfrows = new DataRow[1];
             if (dataGridView1.DataSource == cTable || dataGridView1.DataSource == ctyTable || dataGridView1.DataSource == distTable)
             {   //from summary file
                 rowIndex = dataGridView1.CurrentRow.Index;

@@ -362,7 +362,6 @@ namespace Imports
 			lblCountry.Visible = true;
 			lblDistrict.Text = "";
 
-			StreamReader deReader1 = null;
 			FileStream fs = null;
 			int offset = 0;
 			string inpLine = "";
@@ -401,7 +400,6 @@ namespace Imports
 					}
 				}
 			
-			byte[] details = new byte[689];                   //Total Length of detl file
 			fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
 			FileInfo f = new FileInfo(fileName + ".TXT");
 			fs = f.OpenRead();
@@ -476,10 +474,6 @@ namespace Imports
 					db1.close();
 				if (fs != null)
 					fs.Close();
-				if (deReader1 != null) 
-				{
-					deReader1.Close();
-				}
 			}
 			this.HideStatusIndicators();
 		}
@@ -494,7 +488,6 @@ namespace Imports
 			lblCountry.Visible = true;
 			lblDistrict.Text = "";
 
-			StreamReader deReader1 = null;
 			FileStream fs = null;
 			int offset = 0;
 			string inpLine = "";
@@ -533,7 +526,6 @@ namespace Imports
 						}
 					}
 			
-					byte[] details = new byte[689];                 //Total Length of detl file
 					fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
 					FileInfo f = new FileInfo(fileName + ".TXT");
 					fs = f.OpenRead();
@@ -605,11 +597,6 @@ namespace Imports
 					db1.close();
 				if (fs != null)
 					fs.Close();
-				if (deReader1 != null) 
-				{
-					this.HideStatusIndicators();
-					deReader1.Close();
-				}
 			}
 			this.HideStatusIndicators();
 		}
@@ -626,7 +613,6 @@ namespace Imports
 			ArrayList cc_list = new ArrayList();
 			cc_list.Add("*All Countries*");
 			aCodeCountry.Add("00");
-			StreamReader deReader1 = null;
 			FileStream fs = null;
 			int offset = 0;
 			string commodity;
@@ -644,7 +630,6 @@ namespace Imports
 				Tag4 tag = new Tag4(db1,"COMMODITY");
 				db1.select(tag);
 				int res = db1.seek(pComm.Substring(0, commlen));
-				byte[] details = new byte[689];
 				int recordN = db1.recNo();
 				db1.close();
 				fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
@@ -662,13 +647,11 @@ namespace Imports
 						data1[j] = (byte)fs.ReadByte();
 					}
 					inpLine = System.Text.Encoding.Default.GetString(data1);
-					int lineLength = inpLine.Length;
 					commodity = inpLine.Substring(0,commlen);
 					if (commodity == pComm.Substring(0,commlen))
 					{
 						System.Data.DataRow tRow1 = dTable.NewRow();
 						offset = 0;
-						System.Data.DataRow tRow = dTable.NewRow();
 						for (int j = 0; j < detlfld; j++)
 						{
 							st_length = Convert.ToInt32(detl_struct[j,1].ToString());
@@ -704,10 +687,6 @@ namespace Imports
 			{
 				if (fs != null)
 					fs.Close();
-				if (deReader1 != null) 
-				{
-					deReader1.Close();
-				}
 			}
 			this.HideStatusIndicators();
 		}

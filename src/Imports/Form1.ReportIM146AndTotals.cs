@@ -15,11 +15,10 @@ namespace Imports
             comboArea.Visible = false;
             ShowStatusIndicators("Creating Report. Please stand by.");
             long CTRecMo = 0, CTQty1Mo = 0, CTQty2Mo = 0, CTValMo = 0;
-            string c, d, ctyName = "";
+            string ctyName = "";
             string dstName, Row;
             string qty1Mo, qty2Mo, valMo, dutMo, qty1Yr, qty2Yr, valYr, dutYr;
             long CTRecYr = 0, CTQty1Yr = 0, CTQty2Yr = 0, CTValYr = 0, CTDutMo = 0, CTDutYr = 0;
-            string ctyvmStr = this.Text.ToString().Substring(this.Text.IndexOf("ise") + 5);
             string rate;
             string tempFile = "";
             string TwoDigLevel = "";
@@ -64,12 +63,9 @@ namespace Imports
             //  Query each area.
             swriter.WriteLine("<table length=100% width=100% border=1>");
 
-            string cCode = dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString();
-
             swriter.WriteLine("<tr><td></td><td></td><td></td><th id='M' align='center' colspan=4>" + this.Text.Substring(23).Trim() + "</th><th id='Y' align='center' colspan=4>Cumulative - Year To Date</th><td></td></tr>");
             swriter.WriteLine("<tr align='right'><th id='C'>Country</th><th>CSC</th><th>District</th><th id='M2'>Quantity 1</th><th id='M3'>Quantity 2</th><th id='M4'>Custom Value</th><th id='M5'>Calculated Duty</th><th id='Y2'>Quantity 1</th><th id='Y3'>Quantity 2</th><th id='Y4'>Custom Value</th><th id='Y5'>Calculated Duty</th><th id='R'>Rp</th></tr>");
 
-            c = Unit1; d = Unit2;
             for (int ai = 0; ai < comboArea.Items.Count; ai++)
             {
                 int recCount = 0;
@@ -94,15 +90,6 @@ namespace Imports
                         DataRow[] foundRows3 = distTable.Select("DIST_ENTRY = '" + foundRows[i]["DIST_ENTRY"] + "'");
                         ctyName = foundRows2[0]["CTY_NAME"].ToString();
                         dstName = foundRows3[0]["DIST_NAME"].ToString();
-                        d = Convert.ToInt64(foundRows[i]["CARDS_MO"]).ToString() + "     ";
-                        c = Convert.ToInt64(foundRows[i]["CARDS_YR"]).ToString() + "       ";
-                        
-                        if (cCode.Length == 10)
-                        {
-                            c = Unit1 + "      ";
-                            d = Unit2 + "    ";
-                        }
-
                         qty1Mo = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["CON_QY1_MO"])) + "               ";
                         qty2Mo = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["CON_QY2_MO"])) + "               ";
                         valMo = String.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["CON_VAL_MO"])) + "                ";
@@ -445,7 +432,6 @@ namespace Imports
                 combo10.Visible = true;
                 combo10.Enabled = true;
                 combo10.SelectedIndex = aCommodity.IndexOf(strdid);
-                string s = combo10.Items[0].ToString();
             }
             else if (comboChoice.SelectedIndex > 0) //Country or Origin and District
             {

@@ -17,16 +17,6 @@ namespace Imports
             string descCountry = "";
             string myCode = "";
             string DescriptionCode = "";
-            string CardsMo = null;
-            string CardsYr = null;
-            string IQ1Mo = null;
-            string IQ1Yr = null;
-            string IQ2Mo = null;
-            string IQ2Yr = null;
-            string ValMo = null;
-            string ValYr = null;
-            string CalMo = null;
-            string CalYr = null;
             string Unit1a = "";
             string Unit2a = "";
             long CardsYrA = 0;
@@ -35,7 +25,6 @@ namespace Imports
             long ValYrA = 0;
             long CalMoA = 0;
             long CalYrA = 0;
-            string CountryDescr = this.Text.ToString().Substring(this.Text.IndexOf("ise") + 5);
 
             lblCountry.Text = "";
             lblDistrict.Text = "";
@@ -92,24 +81,11 @@ namespace Imports
                         District = foundRows3[0]["DIST_NAME"].ToString();
                         descCountry = foundRows2[0]["CTY_NAME"].ToString();
 
-                        CardsMo = Convert.ToInt64(foundRows1[i]["CARDS_MO"]).ToString() + "     ";
-                        CardsYr = Convert.ToInt64(foundRows1[i]["CARDS_YR"]).ToString() + "       ";
-
                         if (commNum.Length == 10)
                         {
                             Unit1a = Unit1 + "      ";
                             Unit2a = Unit2 + "    ";
                         }
-
-                        CalMo = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CAL_DUT_MO"])) + "             ";
-                        IQ1Mo = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_QY1_MO"])) + "               ";
-                        IQ2Mo = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_QY2_MO"])) + "               ";
-                        ValMo = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_VAL_MO"])) + "                ";
-
-                        CalYr = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CAL_DUT_YR"])) + "";
-                        IQ1Yr = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_QY1_YR"])) + "             ";
-                        IQ2Yr = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_QY2_YR"])) + "            ";
-                        ValYr = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows1[i]["CON_VAL_YR"])) + "            ";
 
                         CardsMoA = CardsMoA + Convert.ToInt64(foundRows1[i]["CARDS_MO"]);
                         IQ1MoA = IQ1MoA + Convert.ToInt64(foundRows1[i]["CON_QY1_MO"]);
@@ -174,9 +150,6 @@ namespace Imports
             string GenQy2Yr = null;
             string GenValMo = null;
             string GenValYr = null;
-            string Unit1a = null;
-            string Unit2a = null;
-            string CountryDescr = this.Text.ToString().Substring(this.Text.IndexOf("ise") + 5);
             string fName = "";
 
             lblCountry.Text = "";
@@ -288,8 +261,6 @@ namespace Imports
                     CardsMoA = CardsMoA + Convert.ToInt64(foundRows[i]["CARDS_MO"]);
                     CardsYrA = CardsYrA + Convert.ToInt64(foundRows[i]["CARDS_YR"]);
 
-                    Unit1a = Unit1 + "      ";
-                    Unit2a = Unit2 + "    ";
 
                     ValYrConA = ValYrConA + Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_YR"]);
                     ValMoConA = ValMoConA + Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_MO"]);
