@@ -513,7 +513,7 @@ namespace Imports {
             Int64 ctval_01 = 0, ctval_12 = 0;
             Int64 ctval_01_12 = 0, ctval_12_12 = 0;
 
-            string ctry_tot_sc, dist, units1, units2, ucards_01, ucards_12;
+            string ctyName, dist, units1, units2, ucards_01, ucards_12;
             string utq1_01, utq2_01, uintv_01, utot_01, utq1_12, utq2_12, uintv_12, utot_12;
             string commodity;
 
@@ -559,9 +559,9 @@ namespace Imports {
                 ctval_12_12 = 0;
 
 
-                string cars;
-                cars = "CTY_CODE = '" + comboArea.Items[x].ToString().Trim() + "'";
-                DataRow[] transactionRows = dTable.Select(cars);
+                string select1;
+                select1 = "CTY_CODE = '" + comboArea.Items[x].ToString().Trim() + "'";
+                DataRow[] transactionRows = dTable.Select(select1);
 
                 if (transactionRows.Length == 0)
                     continue;
@@ -580,7 +580,7 @@ namespace Imports {
 
 
                     dist = distRows[0]["DIST_NAME"].ToString();
-                    ctry_tot_sc = ctydistRows[0]["CTY_NAME"].ToString();
+                    ctyName = ctydistRows[0]["CTY_NAME"].ToString();
 
                     ucards_01 = Convert.ToInt32(transactionRows[i]["CARDS_MO"]) + "     ";
                     ucards_12 = Convert.ToInt32(transactionRows[i]["CARDS_YR"]) + "       ";
@@ -608,7 +608,7 @@ namespace Imports {
                     ctval_12 = ctval_12 + Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]);
                     ctval_12_12 = ctval_12_12 + Convert.ToInt64(transactionRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(transactionRows[i]["GEN_CHA_YR"]);
 
-                    txtDocument.Text = txtDocument.Text + '"' + ctry_tot_sc.Substring(0, 7) + '"' + "," + commodity + "," + transactionRows[i]["CTY_SUBCO"].ToString() + "," + '"' + dist + '"' + "," +
+                    txtDocument.Text = txtDocument.Text + '"' + ctyName.Substring(0, 7) + '"' + "," + commodity + "," + transactionRows[i]["CTY_SUBCO"].ToString() + "," + '"' + dist + '"' + "," +
                             units1 + "," + units2 + "," + ucards_01 + "," + utq1_01 + ","
                             + utq2_01 + "," + uintv_01 + "," + utot_01 + "," + ucards_12 + "," +
                             utq1_12 + "," + utq2_12 + "," + uintv_12 + "," + utot_12 + Environment.NewLine;

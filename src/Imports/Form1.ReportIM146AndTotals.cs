@@ -10,8 +10,8 @@ namespace Imports
         private void fCallReportIM146()
         {
             //   called by 'Report IM146' on the File Menu.
-            long da = 0, dc = 0, dd = 0, de = 0, df = 0;
-            long di = 0, dj = 0, dk = 0, dl = 0, dm = 0;
+            long TotRecMo = 0, TotQty1Mo = 0, TotQty2Mo = 0, TotValMo = 0, TotRecYr = 0;
+            long TotQty1Yr = 0, TotQty2Yr = 0, TotValYr = 0, TotDutMo = 0, TotDutYr = 0;
             comboArea.Visible = false;
             ShowStatusIndicators("Creating Report. Please stand by.");
             long CTRecMo = 0, CTQty1Mo = 0, CTQty2Mo = 0, CTValMo = 0;
@@ -21,7 +21,7 @@ namespace Imports
             long CTRecYr = 0, CTQty1Yr = 0, CTQty2Yr = 0, CTValYr = 0, CTDutMo = 0, CTDutYr = 0;
             string rate;
             string tempFile = "";
-            string TwoDigLevel = "";
+            string FirstRow = "";
             tempFile = Path.GetTempFileName();
             FileInfo FI = new FileInfo(tempFile);
             FI.Attributes = FileAttributes.Temporary;
@@ -128,31 +128,31 @@ namespace Imports
                         }
                         else
                         {
-                            TwoDigLevel = i.ToString().Trim();
+                            FirstRow = i.ToString().Trim();
                             swriter.WriteLine("<td>" + foundRows[i]["CTY_SUBCO"].ToString() + "</td>" +
                                  "<td>" + dstName + "</td>" +
-                                 "<td header='M M1 " + TwoDigLevel + "'>" + qty1Mo + "</td>" +
-                                 "<td header='M M2 " + TwoDigLevel + "'>" + qty2Mo + "</td>" +
-                                 "<td header='M M3 " + TwoDigLevel + "'>" + valMo + "</td>" +
-                                 "<td header='M M4 " + TwoDigLevel + "'>" + dutMo + "</td>" +
-                                 "<td header='Y Y1 " + TwoDigLevel + "'>" + qty1Yr + "</td>" +
-                                 "<td header='Y Y2 " + TwoDigLevel + "'>" + qty2Yr + "</td>" +
-                                 "<td header='Y Y3 " + TwoDigLevel + "'>" + valYr + "</td>" +
-                                 "<td header='Y Y4 " + TwoDigLevel + "'>" + dutYr + "</td>" +
+                                 "<td header='M M1 " + FirstRow + "'>" + qty1Mo + "</td>" +
+                                 "<td header='M M2 " + FirstRow + "'>" + qty2Mo + "</td>" +
+                                 "<td header='M M3 " + FirstRow + "'>" + valMo + "</td>" +
+                                 "<td header='M M4 " + FirstRow + "'>" + dutMo + "</td>" +
+                                 "<td header='Y Y1 " + FirstRow + "'>" + qty1Yr + "</td>" +
+                                 "<td header='Y Y2 " + FirstRow + "'>" + qty2Yr + "</td>" +
+                                 "<td header='Y Y3 " + FirstRow + "'>" + valYr + "</td>" +
+                                 "<td header='Y Y4 " + FirstRow + "'>" + dutYr + "</td>" +
                                  "<td header='RP " + Row + "'>" + foundRows[i]["RATE_PROV"].ToString() + "</td></tr>");
                         }
                     }
                     //Rows grand total
-                    dc += CTQty1Mo;
-                    di += CTQty1Yr;
-                    da += CTRecMo;
-                    df += CTRecYr;
-                    dd += CTQty2Mo;
-                    dj += CTQty2Yr;
-                    de += CTValMo;
-                    dk += CTValYr;
-                    dl += CTDutMo;
-                    dm += CTDutYr;
+                    TotQty1Mo += CTQty1Mo;
+                    TotQty1Yr += CTQty1Yr;
+                    TotRecMo += CTRecMo;
+                    TotRecYr += CTRecYr;
+                    TotQty2Mo += CTQty2Mo;
+                    TotQty2Yr += CTQty2Yr;
+                    TotValMo += CTValMo;
+                    TotValYr += CTValYr;
+                    TotDutMo += CTDutMo;
+                    TotDutYr += CTDutYr;
 
                     //Subtotal for Row
                     if (foundRows.Length != 1)
@@ -181,14 +181,14 @@ namespace Imports
             }
             swriter.WriteLine("<tr align='right'>");
             swriter.WriteLine("<th id='CT'>Totals</th><td></td><td></td>" +
-                "<td header='CT M1'>" + String.Format("{0:###,###,###,###,##0}", dc) + "</td>" +
-                "<td header='CT M2'>" + String.Format("{0:###,###,###,###,##0}", dd) + "</td>" +
-                "<td header='CT M3'>" + String.Format("{0:###,###,###,###,##0}", de) + "</td>" +
-                "<td header='CT M4'>" + String.Format("{0:###,###,###,###,##0}", dl) + "</td>" +
-                "<td header='CT Y1'>" + String.Format("{0:###,###,###,###,##0}", di) + "</td>" +
-                "<td header='CT Y2'>" + String.Format("{0:###,###,###,###,##0}", dj) + "</td>" +
-                "<td header='CT Y3'>" + String.Format("{0:###,###,###,###,##0}", dk) + "</td>" +
-                "<td header='CT Y4'>" + String.Format("{0:###,###,###,###,##0}", dm) + "</td>");
+                "<td header='CT M1'>" + String.Format("{0:###,###,###,###,##0}", TotQty1Mo) + "</td>" +
+                "<td header='CT M2'>" + String.Format("{0:###,###,###,###,##0}", TotQty2Mo) + "</td>" +
+                "<td header='CT M3'>" + String.Format("{0:###,###,###,###,##0}", TotValMo) + "</td>" +
+                "<td header='CT M4'>" + String.Format("{0:###,###,###,###,##0}", TotDutMo) + "</td>" +
+                "<td header='CT Y1'>" + String.Format("{0:###,###,###,###,##0}", TotQty1Yr) + "</td>" +
+                "<td header='CT Y2'>" + String.Format("{0:###,###,###,###,##0}", TotQty2Yr) + "</td>" +
+                "<td header='CT Y3'>" + String.Format("{0:###,###,###,###,##0}", TotValYr) + "</td>" +
+                "<td header='CT Y4'>" + String.Format("{0:###,###,###,###,##0}", TotDutYr) + "</td>");
 
             swriter.WriteLine("</tr>");
             swriter.WriteLine("</table>");

@@ -69,7 +69,7 @@ namespace Imports
                 DataRow[] foundRows1 = dTable.Select(myCode);
                 if (foundRows1.Length > 0)
                 {
-                    string ImpPort = foundRows1[0]["RATE_PROV"].ToString();
+                    string rate = foundRows1[0]["RATE_PROV"].ToString();
 
                     for (int i = 0; i < foundRows1.Length; i++)
                     {
@@ -110,7 +110,7 @@ namespace Imports
                         + string.Format("{0:0}", IQ2YrA) + ","
                         + string.Format("{0:0}", ValYrA) + ","
                         + string.Format("{0:0}", CalYrA) + ","
-                        + ImpPort + Environment.NewLine;
+                        + rate + Environment.NewLine;
                 }
 
             }
@@ -168,11 +168,11 @@ namespace Imports
             myStreamWriter.WriteLine("<font size=2 name = 'Arial'>");
 
 
-            string UnitCountryCode1;
+            string HeaderLabel;
             if (Unit2.Trim() != "")
-                UnitCountryCode1 = "Unit1 - " + fgetUnit(Unit1) + " and Unit2 - " + fgetUnit(Unit2);
+                HeaderLabel = "Unit1 - " + fgetUnit(Unit1) + " and Unit2 - " + fgetUnit(Unit2);
             else
-                UnitCountryCode1 = "Unit1 - " + fgetUnit(Unit1);
+                HeaderLabel = "Unit1 - " + fgetUnit(Unit1);
 
 
 
@@ -185,9 +185,9 @@ namespace Imports
                 String UnitQy1 = dr3[0]["UNIT_QY1"].ToString();
                 String UnitQy2 = dr3[0]["UNIT_QY2"].ToString();
                 if (UnitQy2.Trim() != "")
-                    UnitCountryCode1 = "Unit1 - " + fgetUnit(UnitQy1) + " and Unit2 - " + fgetUnit(UnitQy2);
+                    HeaderLabel = "Unit1 - " + fgetUnit(UnitQy1) + " and Unit2 - " + fgetUnit(UnitQy2);
                 else
-                    UnitCountryCode1 = "Unit1 - " + fgetUnit(UnitQy1);
+                    HeaderLabel = "Unit1 - " + fgetUnit(UnitQy1);
             }
             else
             {
@@ -198,14 +198,14 @@ namespace Imports
 
             myStreamWriter.WriteLine("<center>                         U.S. Imports Of Merchandise  <br></center>");
             myStreamWriter.WriteLine("<center><caption>Report IM145</caption></center><br>");
-            myStreamWriter.WriteLine("<font size='2'>" + lblSummCom.Text.ToString() + "<br>" + UnitCountryCode1 + "<br></font>");
+            myStreamWriter.WriteLine("<font size='2'>" + lblSummCom.Text.ToString() + "<br>" + HeaderLabel + "<br></font>");
             myStreamWriter.WriteLine("<table width=100% border=1>");
             String commNum = dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells["COMMODITY"].Value.ToString();
 
             myStreamWriter.WriteLine("<tr><th></th><th></th><th></th><th id='M' colspan=5>" + this.Text.Substring(23).Trim() + "</th><th id='Y' colspan=5>Cumulative - Year To Date</th></tr>");
             myStreamWriter.WriteLine("<tr align='right'><th>Country</th><th>CSC</th><th>District</th><th id='M0'>Card Count</th><th id='M1'>Quantity 1</th><th id='M2'>Quantity 2</th><th id='M3'>Custom Value</th><th id='M4'>C.I.F Value</th><th id='Y0'>Card Count</th><th id='Y1'>Quantity 1</th><th id='Y2'>Quantity 2</th><th id='Y3'>Custom Value</th><th id='Y4'>C.I.F Value</th></tr>");
 
-            string UnitCountryCode = null;
+            string select1 = null;
 
 
 
@@ -231,9 +231,9 @@ namespace Imports
                 myCode = "CTY_CODE = '" + comboArea.Items[k].ToString().Trim() + "'";
                 DataRow[] subDest = ctyTable.Select(myCode);
                 String CountryName = subDest[0]["CTY_NAME"].ToString();
-                UnitCountryCode = "CTY_CODE = '" + comboArea.Items[k].ToString().Trim() + "'";
+                select1 = "CTY_CODE = '" + comboArea.Items[k].ToString().Trim() + "'";
 
-                DataRow[] foundRows = dTable.Select(UnitCountryCode);
+                DataRow[] foundRows = dTable.Select(select1);
                 if (foundRows.Length == 0)
                     continue;
                 foundRows1_length = 0;
@@ -280,17 +280,17 @@ namespace Imports
                     GenValMoA = GenValMoA + Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]);
                     GenValYrA = GenValYrA + Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]);
 
-                    string Header1 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_MO"])) + "             ";
-                    string Header2 = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_YR"]));
+                    string CifMo = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_MO"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_MO"])) + "             ";
+                    string CifYr = string.Format("{0:###,###,###,###,##0}", Convert.ToInt64(foundRows[i]["GEN_VAL_YR"]) + Convert.ToInt64(foundRows[i]["GEN_CHA_YR"]));
 
-                    string ImportsPort = i.ToString().Trim();
+                    string Row = i.ToString().Trim();
                     if (i > 0)
                     {
-                        myStreamWriter.WriteLine("<tr align='right'><td>" + subCTNo + "</td><td>" + District + "</td><td header='M M0 " + ImportsPort + "'>" + CardsMo + "</td><td header='M M1 " + ImportsPort + "'>" + GenQy1Mo + "</td><td header='M M2 " + ImportsPort + "'>" + GenQy2Mo + "</td><td header='M M3 " + ImportsPort + "'>" + GenValMo + "</td><td header='M M4 " + ImportsPort + "'>" + Header1 + "</td><td header='Y Y0 " + ImportsPort + "'>" + CardsYr + "</td><td header='Y Y1 " + ImportsPort + "'>" + GenQy1Yr + "</td><td header='Y Y2 " + ImportsPort + "'>" + GenQy2Yr + "</td><td header='Y Y3 " + ImportsPort + "'>" + GenValYr + "</td><td header='Y Y4 " + ImportsPort + "'>" + Header2 + "</td></tr>");
+                        myStreamWriter.WriteLine("<tr align='right'><td>" + subCTNo + "</td><td>" + District + "</td><td header='M M0 " + Row + "'>" + CardsMo + "</td><td header='M M1 " + Row + "'>" + GenQy1Mo + "</td><td header='M M2 " + Row + "'>" + GenQy2Mo + "</td><td header='M M3 " + Row + "'>" + GenValMo + "</td><td header='M M4 " + Row + "'>" + CifMo + "</td><td header='Y Y0 " + Row + "'>" + CardsYr + "</td><td header='Y Y1 " + Row + "'>" + GenQy1Yr + "</td><td header='Y Y2 " + Row + "'>" + GenQy2Yr + "</td><td header='Y Y3 " + Row + "'>" + GenValYr + "</td><td header='Y Y4 " + Row + "'>" + CifYr + "</td></tr>");
                     }
                     else
                     {
-                        myStreamWriter.WriteLine("<td>" + subCTNo + "</td><td>" + District + "</td><td header='M M0 " + ImportsPort + "'>" + CardsMo + "</td><td header='M M1 " + ImportsPort + "'>" + GenQy1Mo + "</td><td header='M M2 " + ImportsPort + "'>" + GenQy2Mo + "</td><td header='M M3 " + ImportsPort + "'>" + GenValMo + "</td><td header='M M4 " + ImportsPort + "'>" + Header1 + "</td><td header='Y Y0 " + ImportsPort + "'>" + CardsYr + "</td><td header='Y Y1 " + ImportsPort + "'>" + GenQy1Yr + "</td><td header='Y Y2 " + ImportsPort + "'>" + GenQy2Yr + "</td><td header='Y Y3 " + ImportsPort + "'>" + GenValYr + "</td><td header='Y Y4 " + ImportsPort + "'>" + Header2 + "</td></tr>");
+                        myStreamWriter.WriteLine("<td>" + subCTNo + "</td><td>" + District + "</td><td header='M M0 " + Row + "'>" + CardsMo + "</td><td header='M M1 " + Row + "'>" + GenQy1Mo + "</td><td header='M M2 " + Row + "'>" + GenQy2Mo + "</td><td header='M M3 " + Row + "'>" + GenValMo + "</td><td header='M M4 " + Row + "'>" + CifMo + "</td><td header='Y Y0 " + Row + "'>" + CardsYr + "</td><td header='Y Y1 " + Row + "'>" + GenQy1Yr + "</td><td header='Y Y2 " + Row + "'>" + GenQy2Yr + "</td><td header='Y Y3 " + Row + "'>" + GenValYr + "</td><td header='Y Y4 " + Row + "'>" + CifYr + "</td></tr>");
                     }
 
                 }
