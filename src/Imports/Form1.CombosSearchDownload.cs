@@ -15,18 +15,18 @@ namespace Imports
             string comdPath = mycdrom.Driveletter + "REF\\";
             string myPath = comdPath.Substring(0, comdPath.Length) + "IMP_DETL";
             int narea = comboArea.Items[comboArea.SelectedIndex].ToString().IndexOf("(");
-            string searchfield; string nhere; string nthere;
+            string searchfield; string tagName; string fieldName;
             if (comboChoice.SelectedIndex == 1)
             {
                 searchfield = comboArea.Items[comboArea.SelectedIndex].ToString().Substring(narea + 1, 4);
-                nhere = "UCOUNTRY";
-                nthere = "CTY_CODE";
+                tagName = "UCOUNTRY";
+                fieldName = "CTY_CODE";
             }
             else
             {
                 searchfield = comboArea.Items[comboArea.SelectedIndex].ToString().Substring(narea + 1, 2);
-                nhere = "UDISTRICT";
-                nthere = "DIST_ENTRY";
+                tagName = "UDISTRICT";
+                fieldName = "DIST_ENTRY";
             }
 
             CodeBase.Code4 cb = new CodeBase.Code4();
@@ -35,14 +35,14 @@ namespace Imports
             {
                 CodeBase.Data4 data = new CodeBase.Data4(cb, myPath);
                 CodeBase.Index4 index = new CodeBase.Index4(data, myPath);
-                CodeBase.Tag4 tag = new CodeBase.Tag4(data, nhere);
+                CodeBase.Tag4 tag = new CodeBase.Tag4(data, tagName);
                 data.select(tag);
                 int itop = data.seek(searchfield);
                 if (itop == 0)
                 {
                     while (itop == 0)
                     {
-                        CodeBase.Field4 ifield = new CodeBase.Field4(data, nthere);
+                        CodeBase.Field4 ifield = new CodeBase.Field4(data, fieldName);
                         if (ifield.str() == searchfield)
                         {
                             CodeBase.Field4 ifield1 = new CodeBase.Field4(data, "COMMODITY");
@@ -80,42 +80,42 @@ namespace Imports
                 tmpCommodities[n] = tmpCommodities[n] + "   " + ddrows[0]["COMM_DESC"].ToString();
             }
 
-            //Add Footer totals for Comm, Area(I)
-            string tmpsgroup; string tmpstring;
-            string tmpsitem1; string tmpsitem2;
+            //Add the 2-, 4- and 6-digit headings of these commodities
+            string tmpsgroup; string heading2;
+            string heading4; string heading6;
             ArrayList tmpBreakout = new ArrayList();
             int finDex = tmpCommodities.Count;
             for (n = 0; n < finDex; n++)
             {
-                tmpstring = tmpCommodities[n].ToString().Substring(0, 2);
-                tmpsitem1 = tmpCommodities[n].ToString().Substring(0, 4);
-                tmpsitem2 = tmpCommodities[n].ToString().Substring(0, 6);
+                heading2 = tmpCommodities[n].ToString().Substring(0, 2);
+                heading4 = tmpCommodities[n].ToString().Substring(0, 4);
+                heading6 = tmpCommodities[n].ToString().Substring(0, 6);
 
-                if (tmpBreakout.IndexOf(tmpstring) == -1)
+                if (tmpBreakout.IndexOf(heading2) == -1)
                 {
-                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + tmpstring + "'");
-                    tmpstring = tmpstring + "           ";
-                    tmpsgroup = tmpstring.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
+                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + heading2 + "'");
+                    heading2 = heading2 + "           ";
+                    tmpsgroup = heading2.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
                     tmpCommodities.Add(tmpsgroup);
-                    tmpBreakout.Add(tmpstring.Trim());
+                    tmpBreakout.Add(heading2.Trim());
                 }
 
-                if (tmpBreakout.IndexOf(tmpsitem1) == -1)
+                if (tmpBreakout.IndexOf(heading4) == -1)
                 {
-                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + tmpsitem1 + "'");
-                    tmpsitem1 = tmpsitem1 + "           ";
-                    tmpsgroup = tmpsitem1.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
+                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + heading4 + "'");
+                    heading4 = heading4 + "           ";
+                    tmpsgroup = heading4.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
                     tmpCommodities.Add(tmpsgroup);
-                    tmpBreakout.Add(tmpsitem1.Trim());
+                    tmpBreakout.Add(heading4.Trim());
                 }
 
-                if (tmpBreakout.IndexOf(tmpsitem2) == -1)
+                if (tmpBreakout.IndexOf(heading6) == -1)
                 {
-                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + tmpsitem2 + "'");
-                    tmpsitem2 = tmpsitem2 + "           ";
-                    tmpsgroup = tmpsitem2.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
+                    DataRow[] fdrows = HSTable.Select("COMMODITY='" + heading6 + "'");
+                    heading6 = heading6 + "           ";
+                    tmpsgroup = heading6.Substring(0, 12) + "   " + fdrows[0]["DESCRIPTN"].ToString();
                     tmpCommodities.Add(tmpsgroup);
-                    tmpBreakout.Add(tmpsitem2.Trim());                                       
+                    tmpBreakout.Add(heading6.Trim());                                       
                 }
             }
             return tmpCommodities;

@@ -336,12 +336,12 @@ namespace Imports
 			string s1;
 			int i=0;
 		
-			DataColumn xBx12;
+			DataColumn column;
 			for(i = 0;i<ctyfld;i++)
 			{
 				s1 = cty_struct[i,0];
-				xBx12 = new DataColumn(s1, System.Type.GetType("System.String"));
-				ctyTable.Columns.Add(xBx12);
+				column = new DataColumn(s1, System.Type.GetType("System.String"));
+				ctyTable.Columns.Add(column);
 			}
 			
 			StreamReader myStreamReader = null;
@@ -426,13 +426,13 @@ namespace Imports
 		
 			string s1, teststr1;
 			int i = 0;
-			DataColumn xBx4;
+			DataColumn column;
 		
 			for(i = 0;i<distfld;i++)
 			{
 				s1 = dist_struct[i,0];
-				xBx4 = new DataColumn(s1,System.Type.GetType("System.String"));
-				distTable.Columns.Add(xBx4);
+				column = new DataColumn(s1,System.Type.GetType("System.String"));
+				distTable.Columns.Add(column);
 			}
 			distTable.Clear();
 					
@@ -479,38 +479,38 @@ namespace Imports
 			string pathString = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) +  "IMP_COMM.TXT"; 
 			string testline;
 			int i = 0;
-			DataColumn xBx1;
+			DataColumn column;
 		
 			for(i = 0;i<detlfld;i++)
 			{
 				s1 = detl_struct[i,0];
-				xBx1 = new DataColumn(s1, System.Type.GetType("System.String"));
-				dTable.Columns.Add(xBx1);
+				column = new DataColumn(s1, System.Type.GetType("System.String"));
+				dTable.Columns.Add(column);
 			}
 
-			DataColumn xBx2; 
-			xBx2 = new DataColumn("CTY_NAME", System.Type.GetType("System.String"));
-			dTable.Columns.Add(xBx2);
-			DataColumn xBx3; 
-			xBx3 = new DataColumn("DIST_NAME", System.Type.GetType("System.String"));
-			dTable.Columns.Add(xBx3);
-			DataColumn xBx4; 
-			xBx4 = new DataColumn("COMM_DESC", System.Type.GetType("System.String"));
-			dTable.Columns.Add(xBx4);
-			DataColumn xBx5; 
-			xBx5 = new DataColumn("UNIT_QY1", System.Type.GetType("System.String"));
-			dTable.Columns.Add(xBx5);
-			DataColumn xBx6; 
-			xBx6 = new DataColumn("UNIT_QY2", System.Type.GetType("System.String"));
-			dTable.Columns.Add(xBx6);
+			DataColumn ctyNameColumn; 
+			ctyNameColumn = new DataColumn("CTY_NAME", System.Type.GetType("System.String"));
+			dTable.Columns.Add(ctyNameColumn);
+			DataColumn distNameColumn; 
+			distNameColumn = new DataColumn("DIST_NAME", System.Type.GetType("System.String"));
+			dTable.Columns.Add(distNameColumn);
+			DataColumn commDescColumn; 
+			commDescColumn = new DataColumn("COMM_DESC", System.Type.GetType("System.String"));
+			dTable.Columns.Add(commDescColumn);
+			DataColumn unitQy1Column; 
+			unitQy1Column = new DataColumn("UNIT_QY1", System.Type.GetType("System.String"));
+			dTable.Columns.Add(unitQy1Column);
+			DataColumn unitQy2Column; 
+			unitQy2Column = new DataColumn("UNIT_QY2", System.Type.GetType("System.String"));
+			dTable.Columns.Add(unitQy2Column);
 		
 		
 		
 			for(i = 0;i<comfld;i++)
 			{
 				s1 = com_struct[i,0];
-				xBx1 = new DataColumn(s1, System.Type.GetType("System.String"));
-				cTable.Columns.Add(xBx1);
+				column = new DataColumn(s1, System.Type.GetType("System.String"));
+				cTable.Columns.Add(column);
 			}
 		 
 			try

@@ -104,15 +104,16 @@ namespace Imports
 
         /// <summary>
         /// Opens Form2 with a commodity list chosen for the current view. The concordance view is
-        /// excluded. flag is false when a detail view by country or district has no area selected,
-        /// or when neither commodity list is showing, and in that case the dialog is not shown.
+        /// excluded. showSearch is false when a detail view by country or district has no area
+        /// selected, or when neither commodity list is showing, and in that case the dialog is not
+        /// shown.
         /// </summary>
         private void menuSearch_Click(object sender, EventArgs e)
         {
             if (this.lblSelectedFile.Text != "Concordance File")
             {
-                bool flag;
-                flag = true;
+                bool showSearch;
+                showSearch = true;
                 if (this.lblSelectedFile.Text.ToString().Trim() == "Detail File")
                 {
                     // Choice index 0 searches the full aCommodity list. Any other choice searches
@@ -127,7 +128,7 @@ namespace Imports
                     }
                     else
                     {
-                        flag = false;
+                        showSearch = false;
                         MessageBox.Show("Please select a country or a district!!!", "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
@@ -149,10 +150,10 @@ namespace Imports
                     }
                     else
                     {
-                        flag = false;
+                        showSearch = false;
                     }
                 }
-                if (flag)
+                if (showSearch)
                 {
                     this.frmSearch.ShowDialog(this);
                     // An empty selection is treated as a cancelled search, so the view is left
