@@ -13,7 +13,7 @@ namespace Imports
         {
             ArrayList tmpCommodities = new ArrayList();
             string comdPath = mycdrom.Driveletter + "REF\\";
-            string myPath = comdPath.Substring(0, comdPath.Length) + "IMP_DETL";
+            string myPath = comdPath + "IMP_DETL";
             int narea = comboArea.Items[comboArea.SelectedIndex].ToString().IndexOf("(");
             string searchfield; string tagName; string fieldName;
             if (comboChoice.SelectedIndex == 1)

@@ -122,7 +122,7 @@ namespace Imports
 				myStreamReader=null;
 				try
 				{
-					filepath = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) +  "IMP_COMM.TXT"; 
+					filepath = mycdrom.Driveletter +  "IMP_COMM.TXT"; 
 					myStreamReader =System.IO.File.OpenText(filepath);
 					string testline =myStreamReader.ReadLine() ;
 
@@ -147,31 +147,24 @@ namespace Imports
 				refdir = mycdrom.Driveletter + "REF\\"; 
 				filepath = refdir + "IMP_COMM.STR";
 				
-				myStreamReader = null;
 				myStreamReader =System.IO.File.OpenText(filepath);
 				com_struct = fLoadArrays(myStreamReader);
 				comfld = mfld;
 				comtot = mtotlen;
 				
 				filepath = refdir + "IMP_DETL.STR";
-				detl_struct = new String[100,4];
-				myStreamReader = null;
 				myStreamReader =System.IO.File.OpenText(filepath);
 				detl_struct = fLoadArrays(myStreamReader);
 				detlfld = mfld;
 				detltot = mtotlen;
 				
 				filepath = refdir + "IMP_CTY.STR";
-				cty_struct = new String[100,4];
-				myStreamReader = null;
 				myStreamReader =System.IO.File.OpenText(filepath);
 				cty_struct = fLoadArrays(myStreamReader);
 				ctyfld = mfld;
 				ctytot = mtotlen;
 				
 				filepath = refdir + "IMP_DE.STR";
-				dist_struct = new String[100,4];
-				myStreamReader = null;
 				myStreamReader =System.IO.File.OpenText(filepath);
 				dist_struct = fLoadArrays(myStreamReader);
 				distfld = mfld;
@@ -351,7 +344,7 @@ namespace Imports
 			try
 			{
 				string pathString;
-				pathString = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) +  "IMP_CTY.TXT"; 
+				pathString = mycdrom.Driveletter +  "IMP_CTY.TXT"; 
 				myStreamReader = System.IO.File.OpenText(pathString);  
 			
 				string testline = myStreamReader.ReadLine();
@@ -439,7 +432,7 @@ namespace Imports
 			try
 			{
 				string pathString;
-				pathString =mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) +  "IMP_DE.TXT"; 
+				pathString =mycdrom.Driveletter +  "IMP_DE.TXT"; 
 				myStreamReader =System.IO.File.OpenText(pathString);  
 				teststr1 = myStreamReader.ReadLine();
 		
@@ -476,7 +469,7 @@ namespace Imports
 			StreamReader myStreamReader = null;
 			
 			string s1;
-			string pathString = mycdrom.Driveletter.Substring(0,mycdrom.Driveletter.Length) +  "IMP_COMM.TXT"; 
+			string pathString = mycdrom.Driveletter +  "IMP_COMM.TXT"; 
 			string testline;
 			int i = 0;
 			DataColumn column;

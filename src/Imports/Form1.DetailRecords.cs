@@ -366,7 +366,7 @@ namespace Imports
 			int offset = 0;
 			string inpLine = "";
 			string drivename = mycdrom.Driveletter+"REF\\"; 
-			string fileName = drivename.Substring(0, drivename.Length) + "IMP_DETL";
+			string fileName = drivename + "IMP_DETL";
 			int st_length;
 			Code4 d_code = new Code4();
 			d_code.autoOpen = 0;
@@ -400,7 +400,7 @@ namespace Imports
 					}
 				}
 			
-			fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
+			fileName = mycdrom.Driveletter + "IMP_DETL";
 			FileInfo f = new FileInfo(fileName + ".TXT");
 			fs = f.OpenRead();
 			if (deArray1.Count > 0) 
@@ -492,7 +492,7 @@ namespace Imports
 			int offset = 0;
 			string inpLine = "";
 			string drivename = mycdrom.Driveletter+"REF\\"; 
-			string fileName = drivename.Substring(0, drivename.Length) + "IMP_DETL";
+			string fileName = drivename + "IMP_DETL";
 			int st_length;
 			Code4 d_code = new Code4();
 			d_code.autoOpen = 0;
@@ -526,7 +526,7 @@ namespace Imports
 						}
 					}
 			
-					fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
+					fileName = mycdrom.Driveletter + "IMP_DETL";
 					FileInfo f = new FileInfo(fileName + ".TXT");
 					fs = f.OpenRead();
 					if (deArray1.Count > 0) 
@@ -618,7 +618,7 @@ namespace Imports
 			string commodity;
 			string inpLine = "";
 			string drivename = mycdrom.Driveletter+"REF\\"; 
-			string fileName = drivename.Substring(0, drivename.Length) + "IMP_DETL";
+			string fileName = drivename + "IMP_DETL";
 			int st_length;
 			int result = 0;
 			Code4 d_code = new Code4();
@@ -632,7 +632,7 @@ namespace Imports
 				int res = db1.seek(pComm.Substring(0, commlen));
 				int recordN = db1.recNo();
 				db1.close();
-				fileName = mycdrom.Driveletter.Substring(0, mycdrom.Driveletter.Length) + "IMP_DETL";
+				fileName = mycdrom.Driveletter + "IMP_DETL";
 				FileInfo f = new FileInfo(fileName + ".TXT");
 				fs = f.OpenRead();
 				long position = (recordN-1)*690;     
